@@ -1,0 +1,49 @@
+using System;
+using System.Text.RegularExpressions;
+
+namespace SeldaBex.Extensions
+{
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// Replaces each run of characters outside ASCII letters, digits and underscore with a
+        /// single underscore, so "Red / Blue" becomes "Red_Blue". Null and empty input are returned
+        /// as they are.
+        /// </summary>
+        public static string RemoveSpecialCharacters(this string input)
+        {
+            string result = input;
+            if (!string.IsNullOrEmpty(result))
+            {
+                result = Regex.Replace(result, @"[^A-Za-z0-9_]+", "_");
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Works like RemoveSpecialCharacters but also trims leading and trailing underscores, so "
+        /// XL-2 " becomes "XL_2". Any exception, including the one thrown for null input, yields an
+        /// empty string.
+        /// </summary>
+        public static string CleanInput(this string strIn)
+        {
+            try
+            {
+                string a = Regex.Replace(strIn, @"[^A-Za-z_0-9]+", "_");
+                while (a.EndsWith("_"))
+                {
+                    a = a.Substring(0, a.Length - 1);
+                }
+                while (a.StartsWith("_"))
+                {
+                    a = a.Substring(1);
+                }
+                return a;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+    }
+}

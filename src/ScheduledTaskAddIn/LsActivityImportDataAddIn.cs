@@ -1,0 +1,166 @@
+using Dynamicweb.DataIntegration;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace SeldaBex.ScheduledTaskAddIn
+{
+    using Dynamicweb;
+    using Dynamicweb.Content.Files.Information;
+    using Dynamicweb.DataIntegration.Integration;
+    using Dynamicweb.DataIntegration.Providers.XmlProvider;
+    using Dynamicweb.Extensibility.AddIns;
+    using Dynamicweb.Extensibility.Editors;
+    using Dynamicweb.SystemTools;
+    using System.IO;
+    using System.Xml;
+    using LsActivity;
+
+    /// <summary>
+    /// Class defining custom Scheduled Task add-in.
+    /// </summary>
+    [AddInName("LsActivityImportDataAddIn"), AddInLabel("LS Activity import data add-in"), AddInDescription("Imports MelriVik data add-in"), AddInIgnore(false)]
+    public class LsActivityImportDataAddIn : BatchIntegrationScheduledTaskAddin, IDropDownOptions
+    {
+        #region Parameters
+
+        [AddInParameter("LS Activity service URL"), AddInParameterEditor(typeof(TextParameterEditor), "inputClass=NewUIinput;")]
+        public string WebServiceURI { get; set; }
+
+        [AddInParameter("Activity type import activity"), AddInParameterEditor(typeof(DropDownParameterEditor), "NewGUI=true;")]
+        public string ActivityTypeImportActivity { get; set; }
+
+        [AddInParameter("'LsActivity Username"), AddInParameterEditor(typeof(TextParameterEditor), "NewGUI=true;")]
+        public string LsActivityUsername { get; set; }
+
+        [AddInParameter("LsActivity Password"), AddInParameterEditor(typeof(TextParameterEditor), "NewGUI=true;")]
+        public string LsActivityPassword { get; set; }
+
+        [AddInParameter("LsActivity Domain"), AddInParameterEditor(typeof(TextParameterEditor), "NewGUI=true;")]
+        public string LsActicityDomain { get; set; }
+
+        #endregion Parameters
+
+        private string dataLogFileFullPath = "";
+
+        private List<Dictionary<string, object>> ActivityTypes = new List<Dictionary<string, object>>();
+
+        public LsActivityImportDataAddIn()
+        {
+        }
+
+        public override bool Run()
+        {
+            SetupLogging();
+
+            var ok = true;
+            var errors = new List<string>();
+
+            try
+            {
+                if (string.IsNullOrEmpty(ActivityTypeImportActivity))
+                {
+                    Logger.Log("Import activity has not been selected");
+                    return false;
+                }
+
+
+                // The job name plus a timestamp down to ten-millionths of a second makes the log
+                // file name unique per run. Semicolons in the job name are replaced because they
+                // are not wanted in the file name.
+                var logFileName = ActivityTypeImportActivity.Replace(";", "--") + DateTime.Now.ToString("yyyyMMdd-HHmmssFFFFFFF") + ".log";
+                dataLogFileFullPath = Context.Current.Server.MapPath("/Files/System/Log/DataIntegration/" + logFileName);
+
+
+
+                Job activityTypesJob = null;
+
+                // The job definition is loaded from Integration/jobs/<selected name>.xml under the
+                // files folder.
+                activityTypesJob = new Job(Context.Current.Server.MapPath("/Files/" + Dynamicweb.Content.Files.FilesAndFolders.GetFilesFolderName() + @"/Integration/jobs/") + ActivityTypeImportActivity + ".xml", Path.GetFileName(dataLogFileFullPath));
+
+                // An exact type match is required, so a subclass of XmlProvider is rejected too.
+                // Both early returns skip the mail and the result log, but the finally block still
+                // runs with ok set to true.
+                if (activityTypesJob.Source.GetType() != typeof(XmlProvider))
+                {
+                    Logger.Log("Activity source must be of type XmlProvider");
+                    return false;
+                }
+
+                var xmlProvider = ((XmlProvider)activityTypesJob.Source);
+
+                StringWriter s = new StringWriter();
+                XmlWriter xmlSrc = new XmlTextWriter(s);
+                // The fetched types are written as a <tables> document and then fed to the job as
+                // its source data.
+                xmlSrc.WriteStartElement("tables");
+
+                ActivityTypes[] lsActivityTypes = SeldaBex.ApiHandler.GetActivityTypes(WebServiceURI, LsActivityUsername, LsActivityPassword, LsActicityDomain);
+ 
+                foreach (var t in lsActivityTypes)
+                {
+                    var at = new Dictionary<string, object>();
+                    at.Add("ActivityCode", t.ActivityCode);
+                    at.Add("ActivityDescription", t.Description);
+                    // ActivityTypes is an instance field and is never cleared, so rows from
+                    // earlier runs on the same instance would be written again.
+                    ActivityTypes.Add(at);
+                }
+
+                Helpers.WrapInXml("ActivityTypes", ActivityTypes, xmlSrc);
+
+                xmlSrc.WriteEndElement();
+
+                // The source file must be written before the job runs, because the job reads it.
+                xmlProvider.WriteToSourceFile(s.ToString());
+                try
+                {
+                    Logger.Log("Importing Ecommerce items - see logfile: " + logFileName);
+                    activityTypesJob.Run();
+                    Logger.Log("Ecommerce import complete import complete");
+                }
+                catch (Exception exc)
+                {
+                    Logger.Log(String.Format("{0}: Error occured: {1}{2}", DateTime.Now.ToString(), exc.Message,
+                        Environment.NewLine));
+                }
+            }
+            catch (Exception ex)
+            {
+                errors.Add(ex.Message);
+                Logger.Log(ex.Message);
+                ok = false;
+            }
+            finally
+            {
+                if (ok)
+                    SendMail("Scheduled task completed successfully");
+                else
+                    SendMail("Error exporting orders:\n" + string.Join(Environment.NewLine, errors), MessageType.Error);
+
+                WriteTaskResultToLog(ok);
+            }
+
+            return ok;
+        }
+
+        public Hashtable GetOptions(string name)
+        {
+            var options = new Hashtable();
+            switch (name)
+            {
+                case "Activity type import activity":
+                    var importActivities = GetActivitiesList();
+                    foreach (var activity in importActivities)
+                    {
+                        // The job name is used as both the key and the shown text, and Run uses it
+                        // to build the job file path.
+                        options.Add(activity, activity);
+                    }
+                    break;
+            }
+            return options;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SeldaBex
+{
+    internal enum SortDirection
+    {
+        Asc = 0,
+        Desc = 1,
+    }
+}
