@@ -1,9 +1,7 @@
 using Dynamicweb.Security.UserManagement;
 using Dynamicweb.Security.UserManagement.Authentication;
 using SeldaBex.LsActivity;
-using SeldaBex.Handlers;
 using SeldaBex.Logging;
-using SeldaBex.Utils;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
@@ -18,6 +16,7 @@ using Order = SeldaBex.EcommerceService.Order;
 using ItemUnitOfMeasure = SeldaBex.EcommerceService.ItemUnitOfMeasure;
 using DwUser = Dynamicweb.Security.UserManagement.User;
 using SeldaBex.DTO;
+using Reservation = SeldaBex.DTO.Reservation;
 using Dynamicweb.Ecommerce.International;
 using OfferPrice = Dynamicweb.Ecommerce.Products.OfferPrice;
 

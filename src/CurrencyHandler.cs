@@ -31,7 +31,7 @@ namespace SeldaBex
         internal static List<EcommerceService.ReplCurrencyExchRate> GetCurrenciesRate(string store, string serviceUrl, bool fullReplication, int batchSize = 2000)
         {
             var currencies = new List<EcommerceService.ReplCurrencyExchRate>();
-            var request = ApiHandler.GetReplRequest(store, fullReplication);
+            var request = ApiHandler.GetReplRequest(store, fullReplication, string.Empty, string.Empty);
             request.BatchSize = batchSize;
             var ws = Config.GetClient(serviceUrl);
             EcommerceService.ReplCurrencyExchRateResponse response;

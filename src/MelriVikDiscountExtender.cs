@@ -1,10 +1,10 @@
 using System;
-using Dynamicweb.Context;
+using Context = Dynamicweb.Context;
 using Dynamicweb.Ecommerce.Orders.Discounts;
 using Dynamicweb.Ecommerce.Orders;
 using Dynamicweb.Ecommerce.Products;
-using Dynamicweb.Ecommerce.Services;
-using Dynamicweb.Ecommerce.Common;
+using Services = Dynamicweb.Ecommerce.Services;
+using Common = Dynamicweb.Ecommerce.Common;
 using Dynamicweb.Ecommerce.International;
 using Dynamicweb.Security.UserManagement;
 using Dynamicweb.Rendering;

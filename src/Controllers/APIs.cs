@@ -3,6 +3,8 @@ using Dynamicweb.Ecommerce.WebAPI;
 using Dynamicweb.Ecommerce.WebAPI.Controllers;
 using Dynamicweb.Security.SystemTools;
 using SeldaBex.DTO;
+using Order = Dynamicweb.Ecommerce.Orders.Order;
+using OrderPayment = SeldaBex.DTO.OrderPayment;
 using SeldaBex.EcommerceService;
 using SeldaBex.Logging;
 using System;

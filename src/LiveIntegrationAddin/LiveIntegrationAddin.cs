@@ -266,7 +266,7 @@ namespace SeldaBex.LiveIntegrationAddin
 						// The stores are fetched from the saved URL (Helpers.GetUrl), not from the
 						// entered one. This is why the placeholder asks for the settings to be
 						// saved first.
-						EcommerceService.Store[] stores = ApiHandler.GetStores(Helpers.GetUrl());
+						EcommerceService.Store[] stores = ApiHandler.GetStores(Helpers.GetUrl()).ToArray();
 						foreach (EcommerceService.Store s in stores)
 						{
 							options.Add(s.Id, s.Description);

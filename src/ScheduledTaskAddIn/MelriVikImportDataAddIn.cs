@@ -380,7 +380,7 @@ namespace SeldaBex.ScheduledTaskAddIn
         {
             var values = new List<Dictionary<string, object>>();
             var replCurrencies = ApiHandler.GetCurrencies(Store, WebServiceURI);
-            var currencyRates = CurrencyHandler.GetCurrenciesRate(Store, WebServiceURI);
+            var currencyRates = CurrencyHandler.GetCurrenciesRate(Store, WebServiceURI, true);
             foreach (var currency in replCurrencies)
             {
                 var value = new Dictionary<string, object>();

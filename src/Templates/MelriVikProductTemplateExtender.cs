@@ -1,4 +1,4 @@
-using Dynamicweb.Context;
+using Context = Dynamicweb.Context;
 using Dynamicweb.Core;
 using Dynamicweb.Ecommerce.Products;
 using Dynamicweb.Rendering;
