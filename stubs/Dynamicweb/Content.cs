@@ -1,8 +1,13 @@
 // Stand-in for the Dynamicweb platform's API: websites, pages, paragraphs, grid rows, items, forms,
 // permissions, module settings and the files folder, kept in memory per site.
+// Grid: a page's layout is its own LayoutTemplate or else its website's, a file in the website's design folder
+// /Files/Templates/Designs/<Design>/; the stand-in reads the file's <container name=".." gridid=".."> elements as
+// the row containers and their <row id=".." itemType=".."/> children as the grid row definitions.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Web;
 using System.Xml.Linq;
 using Dynamicweb.Rendering.Designer;
 
@@ -16,6 +21,8 @@ namespace Dynamicweb.Content
         public string EcomCurrencyId { get; set; }
         public string ItemType { get; set; }
         public string ItemId { get; set; }
+        public string Design { get; set; }
+        public string LayoutTemplate { get; set; }
     }
 
     public class AreaService
@@ -42,7 +49,15 @@ namespace Dynamicweb.Content
         public string ItemType { get; set; }
         public string ItemId { get; set; }
         public Page Parent => Site.List<Page>().FirstOrDefault(p => p.ID == ParentPageId);
-        public Layout Layout => string.IsNullOrEmpty(LayoutTemplate) ? null : new Layout(LayoutTemplate);
+        public Layout Layout
+        {
+            get
+            {
+                var area = Site.List<Area>().FirstOrDefault(a => a.ID == AreaId);
+                var template = string.IsNullOrEmpty(LayoutTemplate) ? area?.LayoutTemplate : LayoutTemplate;
+                return string.IsNullOrEmpty(template) ? null : new Layout(area?.Design, template);
+            }
+        }
     }
 
     public class PageService
@@ -65,6 +80,7 @@ namespace Dynamicweb.Content
         {
             Site.List<Page>().RemoveAll(p => p.ID == id);
             Site.List<Paragraph>().RemoveAll(p => p.PageID == id);
+            Site.List<GridRow>().RemoveAll(r => r.PageId == id);
         }
 
         /// <summary>Pages are not cached by the stand-in.</summary>
@@ -149,18 +165,30 @@ namespace Dynamicweb.Services
 
 namespace Dynamicweb.Rendering.Designer
 {
-    /// <summary>A page layout; its row containers are the Grid elements of the layout template.</summary>
+    /// <summary>A page layout; its row containers are the container elements of the layout template file.</summary>
     public class Layout
     {
-        public Layout(string template) { Template = template; }
-        public string Template { get; }
-        public List<RowContainer> RowContainers { get; } = new List<RowContainer>();
+        public Layout(string design, string template)
+        {
+            var file = HttpContext.Current.Server.MapPath($"/Files/Templates/Designs/{design}/{template}");
+            RowContainers = File.Exists(file) ? XElement.Load(file).Descendants("container").Select(c => new RowContainer(c)).ToList() : new List<RowContainer>();
+        }
+
+        public List<RowContainer> RowContainers { get; }
     }
 
     public class RowContainer
     {
-        public string Name { get; set; }
-        public Dictionary<string, string> Attributes { get; } = new Dictionary<string, string>();
+        internal RowContainer(XElement element)
+        {
+            Element = element;
+            Name = (string)element.Attribute("name");
+            Attributes = element.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value);
+        }
+
+        internal XElement Element { get; }
+        public string Name { get; }
+        public Dictionary<string, string> Attributes { get; }
     }
 
     public class GridRowDefinition
@@ -168,7 +196,10 @@ namespace Dynamicweb.Rendering.Designer
         public string Id { get; set; }
         public string ItemType { get; set; }
 
-        public static List<GridRowDefinition> GetGridRowDefinitions(Layout layout, string gridId) => new List<GridRowDefinition>();
+        public static List<GridRowDefinition> GetGridRowDefinitions(Layout layout, string gridId) => layout.RowContainers
+            .Where(c => c.Attributes.TryGetValue("gridid", out var id) && id == gridId)
+            .SelectMany(c => c.Element.Elements("row"))
+            .Select(r => new GridRowDefinition { Id = (string)r.Attribute("id"), ItemType = (string)r.Attribute("itemType") }).ToList();
     }
 }
 
@@ -273,6 +304,8 @@ namespace Dynamicweb.Forms
         {
             if (!Site.List<Field>().Contains(this)) Site.List<Field>().Add(this);
         }
+
+        public static List<Field> GetFieldsByFormId(int formId) => Site.List<Field>().Where(f => f.FormID == formId).OrderBy(f => f.Sort).ToList();
     }
 }
 
@@ -291,6 +324,9 @@ namespace Dynamicweb.Security.Permissions
     {
         public void SetPermission(string owner, UnifiedPermissionIdentifier identifier, PermissionLevel level) =>
             Site.Get<Dictionary<string, PermissionLevel>>()[owner + "|" + identifier.Type + "|" + identifier.Key] = level;
+
+        public PermissionLevel GetPermission(string owner, UnifiedPermissionIdentifier identifier) =>
+            Site.Get<Dictionary<string, PermissionLevel>>().TryGetValue(owner + "|" + identifier.Type + "|" + identifier.Key, out var level) ? level : PermissionLevel.None;
     }
 }
 
