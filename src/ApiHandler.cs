@@ -997,6 +997,9 @@ namespace SeldaBex
             port.ClientCredentials.Windows.ClientCredential.Domain = domain;
             port.ClientCredentials.Windows.ClientCredential.UserName = username;
             port.ClientCredentials.Windows.ClientCredential.Password = password;
+            // Mono takes the Ntlm user from ClientCredentials.UserName (and throws when it is unset).
+            port.ClientCredentials.UserName.UserName = username;
+            port.ClientCredentials.UserName.Password = password;
 
             return port;
         }
