@@ -197,6 +197,7 @@ CREATE TABLE IF NOT EXISTS EcomDiscount (DiscountId INTEGER PRIMARY KEY AUTOINCR
 CREATE TABLE IF NOT EXISTS EcomGroups (GroupId NVARCHAR, GroupLanguageId NVARCHAR, GroupName NVARCHAR, GroupNumber NVARCHAR, PRIMARY KEY (GroupId, GroupLanguageId));
 CREATE TABLE IF NOT EXISTS EcomGroupProductRelation (GroupProductRelationGroupId NVARCHAR, GroupProductRelationProductId NVARCHAR,
   PRIMARY KEY (GroupProductRelationGroupId, GroupProductRelationProductId));
+CREATE TABLE IF NOT EXISTS EcomCurrencies (CurrencyCode NVARCHAR, CurrencyLanguageId NVARCHAR, CurrencyName NVARCHAR, CurrencySymbol NVARCHAR, CurrencyRate FLOAT, CurrencyIsDefault BIT, PRIMARY KEY (CurrencyCode, CurrencyLanguageId));
 CREATE TABLE IF NOT EXISTS Statv2Session (Statv2SessionSessionId NVARCHAR PRIMARY KEY, Statv2SessionExtranetUserID INTEGER);
 CREATE TABLE IF NOT EXISTS Statv2Object (Statv2ObjectSessionId NVARCHAR, Statv2ObjectType NVARCHAR, Statv2ObjectElement NVARCHAR, Statv2ObjectTimestamp DATETIME);
 ";

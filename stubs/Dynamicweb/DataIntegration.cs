@@ -5,7 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
+using System.Xml;
 using System.Xml.Linq;
 using Dynamicweb.Content.Files.Information;
 using Dynamicweb.Data;
@@ -103,11 +105,19 @@ namespace Dynamicweb.DataIntegration.Integration
                 foreach (var table in XElement.Load(((Providers.XmlProvider.XmlProvider)Source).SourceFile).Elements("table"))
                 {
                     var name = (string)table.Attribute("tableName");
-                    foreach (var item in table.Elements("item"))
+                    var rows = table.Elements("item").Select(item => item.Elements("column").ToDictionary(c => (string)c.Attribute("columnName"),
+                        c => (bool?)c.Attribute("isNull") == true ? null : ToDatabase(c.Value), StringComparer.OrdinalIgnoreCase)).ToList();
+                    // A user import puts the users into the destination group besides the groups of their rows.
+                    if (Destination is Providers.UserProvider.UserProvider users && !string.IsNullOrEmpty(users.DestinationGroup) && name == "AccessUser")
                     {
-                        Import(name, item.Elements("column").ToDictionary(c => (string)c.Attribute("columnName"), c => (bool?)c.Attribute("isNull") == true ? null : ToDatabase(c.Value)));
+                        foreach (var row in rows)
+                        {
+                            row.TryGetValue("AccessUserGroups", out var groups);
+                            row["AccessUserGroups"] = string.IsNullOrEmpty(groups as string) ? users.DestinationGroup : groups + "," + users.DestinationGroup;
+                        }
                     }
-                    Log($"Imported {table.Elements("item").Count()} rows into {name}");
+                    Import(name, rows);
+                    Log($"Imported {rows.Count} rows into {name}");
                 }
                 return true;
             }
@@ -125,22 +135,27 @@ namespace Dynamicweb.DataIntegration.Integration
             definition.Save(path);
         }
 
-        private static object ToDatabase(string value) => value == "true" ? (object)1 : value == "false" ? (object)0 : value;
+        /// <summary>Values as XmlWriter writes them: booleans as true/false, dates as xs:dateTime; other values stay text.</summary>
+        private static object ToDatabase(string value) => value == "true" ? (object)1 : value == "false" ? (object)0
+            : Regex.IsMatch(value, @"^\d{4}-\d\d-\d\dT\d\d:\d\d") ? XmlConvert.ToDateTime(value, XmlDateTimeSerializationMode.RoundtripKind) : (object)value;
 
-        private static void Import(string table, Dictionary<string, object> row)
+        private static void Import(string table, List<Dictionary<string, object>> rows)
         {
-            Database.Execute($"CREATE TABLE IF NOT EXISTS [{table}] ({string.Join(", ", row.Keys.Select(c => "[" + c + "]"))})");
-            foreach (var column in row.Keys)
+            var columns = rows.SelectMany(r => r.Keys).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            if (columns.Count == 0) return;
+            Database.Execute($"CREATE TABLE IF NOT EXISTS [{table}] ({string.Join(", ", columns.Select(c => "[" + c + "]"))})");
+            columns.ForEach(c => Database.AddColumn(table, c, string.Empty));
+            foreach (var row in rows)
             {
-                Database.AddColumn(table, column, string.Empty);
-            }
-            var keys = Keys.TryGetValue(table, out var k) ? k : row.Keys.ToArray();
-            var parameters = row.Select((c, i) => ("@c" + i, c.Value)).ToArray();
-            string Parameter(string column) => "@c" + row.Keys.ToList().FindIndex(c => c.Equals(column, StringComparison.OrdinalIgnoreCase));
-            var where = string.Join(" AND ", keys.Select(c => $"IFNULL([{c}], '') = IFNULL({Parameter(c)}, '')"));
-            if (Database.Execute($"UPDATE [{table}] SET {string.Join(", ", row.Keys.Select(c => $"[{c}] = {Parameter(c)}"))} WHERE {where}", parameters) == 0)
-            {
-                Database.Execute($"INSERT INTO [{table}] ({string.Join(", ", row.Keys.Select(c => "[" + c + "]"))}) VALUES ({string.Join(", ", row.Keys.Select(Parameter))})", parameters);
+                var keys = Keys.TryGetValue(table, out var k) ? k : row.Keys.ToArray();
+                var names = row.Keys.ToList();
+                var parameters = row.Select((c, i) => ("@c" + i, c.Value)).ToArray();
+                string Parameter(string column) => "@c" + names.FindIndex(c => c.Equals(column, StringComparison.OrdinalIgnoreCase));
+                var where = string.Join(" AND ", keys.Select(c => $"IFNULL(CAST([{c}] AS TEXT), '') = IFNULL(CAST({Parameter(c)} AS TEXT), '')"));
+                if (Database.Execute($"UPDATE [{table}] SET {string.Join(", ", names.Select(c => $"[{c}] = {Parameter(c)}"))} WHERE {where}", parameters) == 0)
+                {
+                    Database.Execute($"INSERT INTO [{table}] ({string.Join(", ", names.Select(c => "[" + c + "]"))}) VALUES ({string.Join(", ", names.Select(Parameter))})", parameters);
+                }
             }
         }
 

@@ -194,11 +194,8 @@ namespace Dynamicweb.Ecommerce.International
 
     public class CurrencyService
     {
-        private const string Table = "CREATE TABLE IF NOT EXISTS EcomCurrencies (CurrencyCode NVARCHAR, CurrencyLanguageId NVARCHAR, CurrencyName NVARCHAR, CurrencySymbol NVARCHAR, CurrencyRate FLOAT, CurrencyIsDefault BIT, PRIMARY KEY (CurrencyCode, CurrencyLanguageId))";
-
         public List<Currency> GetAllCurrencies()
         {
-            Database.ExecuteNonQuery(CommandBuilder.Create(Table));
             var currencies = new List<Currency>();
             using (var reader = Database.CreateDataReader(CommandBuilder.Create("SELECT * FROM EcomCurrencies")))
             {
@@ -221,14 +218,12 @@ namespace Dynamicweb.Ecommerce.International
 
         public void Save(Currency currency)
         {
-            Database.ExecuteNonQuery(CommandBuilder.Create(Table));
             Database.ExecuteNonQuery(CommandBuilder.Create("INSERT OR REPLACE INTO EcomCurrencies (CurrencyCode, CurrencyLanguageId, CurrencyName, CurrencySymbol, CurrencyRate, CurrencyIsDefault) VALUES ({0}, {1}, {2}, {3}, {4}, {5})",
                 currency.Code, Services.Languages.GetDefaultLanguageId(), currency.Name, currency.Symbol, currency.Rate, currency.IsDefault));
         }
 
         public void CleanDefault()
         {
-            Database.ExecuteNonQuery(CommandBuilder.Create(Table));
             Database.ExecuteNonQuery(CommandBuilder.Create("UPDATE EcomCurrencies SET CurrencyIsDefault = 0"));
         }
 

@@ -9,8 +9,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
     {
         internal static void CreateCustomFields()
         {
-            // The field list is read once. Fields created in this method are not added to it, so
-            // the repeated next-level call relies on the second check.
+            // The field list is read once. Fields created in this method are not added to it.
             var fields = CustomField.GetCustomFields("AccessUser");
             CreateCustomField(fields, "AccessUser_LSBirthDay", "Birth day", Types.Date);
             CreateCustomField(fields, "AccessUser_LSGender", "Gender", Types.Text);
@@ -23,9 +22,6 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
             CreateCustomField(fields, "AccessUser_LSClub", "Club", Types.Text);
             CreateCustomField(fields, "AccessUser_LSClubLevel", "Club level", Types.Text);
             CreateCustomField(fields, "AccessUser_LSClubNextLevel", "Club next level", Types.Text);
-            CreateCustomField(fields, "AccessUser_LSNextLevelPointsNeeded", "Club next level points needed", Types.Number);
-            // This repeats the line above. It is a no-op only when the field existed before this
-            // method ran.
             CreateCustomField(fields, "AccessUser_LSNextLevelPointsNeeded", "Club next level points needed", Types.Number);
             CreateCustomField(fields, "AccessUser_CardID", "CardID", Types.Text);
             CreateCustomField(fields, "AccessUser_PointsBalance", "PointsBalance", Types.Number);
