@@ -176,7 +176,7 @@ CREATE TABLE IF NOT EXISTS EcomOrders (OrderId NVARCHAR PRIMARY KEY, OrderAutoId
   OrderStateId NVARCHAR, OrderDate DATETIME, OrderModified DATETIME, OrderCompletedDate DATETIME, OrderCurrencyCode NVARCHAR,
   OrderCurrencyRate FLOAT, OrderPriceWithVat FLOAT, OrderPriceWithoutVat FLOAT, OrderPriceVat FLOAT, OrderPriceVatPercent FLOAT,
   OrderPriceBeforeFeesWithVat FLOAT, OrderPriceBeforeFeesWithoutVat FLOAT, OrderShippingFeeWithVat FLOAT,
-  OrderPaymentMethodId NVARCHAR, OrderShippingMethodId NVARCHAR, OrderVatCountryCode NVARCHAR, OrderCustomerName NVARCHAR,
+  OrderPaymentMethodId NVARCHAR, OrderVatCountryCode NVARCHAR, OrderCustomerName NVARCHAR,
   OrderCustomerAddress NVARCHAR, OrderCustomerAddress2 NVARCHAR, OrderCustomerHouseNumber NVARCHAR, OrderCustomerCity NVARCHAR,
   OrderCustomerZip NVARCHAR, OrderCustomerCountryCode NVARCHAR, OrderCustomerPhone NVARCHAR, OrderDeliveryAddress NVARCHAR,
   OrderDeliveryAddress2 NVARCHAR, OrderDeliveryHouseNumber NVARCHAR, OrderDeliveryCity NVARCHAR, OrderDeliveryZip NVARCHAR,

@@ -126,9 +126,8 @@ namespace Dynamicweb.Indexing.Querying.Faceting
 {
     public class FacetRenderType
     {
-        public FacetRenderType(string name, string displayName) { Name = name; DisplayName = displayName; }
+        public FacetRenderType(string name, string displayName) { Name = name; }
         public string Name { get; }
-        public string DisplayName { get; }
     }
 
     public class FacetOption { }

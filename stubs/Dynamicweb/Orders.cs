@@ -19,7 +19,7 @@ namespace Dynamicweb.Ecommerce.Orders
         public Order()
         {
             OrderFieldValues = OrderField.GetOrderFields().Select(f => new OrderFieldValue(f, null)).ToList();
-            OrderLines = new OrderLineCollection(this);
+            OrderLines = new OrderLineCollection();
         }
 
         public Order(IDataReader reader) : this()
@@ -56,7 +56,6 @@ namespace Dynamicweb.Ecommerce.Orders
         public DateTime? CompletedDate { get; set; }
         public string CurrencyCode { get; set; }
         public string PaymentMethodId { get; set; }
-        public string ShippingMethodId { get; set; }
         public string CustomerName { get; set; }
         public string CustomerAddress { get; set; }
         public string CustomerAddress2 { get; set; }
@@ -131,7 +130,6 @@ namespace Dynamicweb.Ecommerce.Orders
             ("OrderPriceBeforeFeesWithoutVat", o => o.PriceBeforeFees.PriceWithoutVAT, (o, v) => o.PriceBeforeFees.PriceWithoutVAT = Core.Converter.ToDouble(v)),
             ("OrderShippingFeeWithVat", o => o.ShippingFee.PriceWithVAT, (o, v) => o.ShippingFee.PriceWithVAT = Core.Converter.ToDouble(v)),
             ("OrderPaymentMethodId", o => o.PaymentMethodId, (o, v) => o.PaymentMethodId = Text(v)),
-            ("OrderShippingMethodId", o => o.ShippingMethodId, (o, v) => o.ShippingMethodId = Text(v)),
             ("OrderCustomerName", o => o.CustomerName, (o, v) => o.CustomerName = Text(v)),
             ("OrderCustomerAddress", o => o.CustomerAddress, (o, v) => o.CustomerAddress = Text(v)),
             ("OrderCustomerAddress2", o => o.CustomerAddress2, (o, v) => o.CustomerAddress2 = Text(v)),
@@ -156,10 +154,6 @@ namespace Dynamicweb.Ecommerce.Orders
 
     public class OrderLineCollection : List<OrderLine>
     {
-        private readonly Order order;
-
-        internal OrderLineCollection(Order order) { this.order = order; }
-
         public void RemoveDiscounts() => RemoveAll(l => l.OrderLineType == OrderLineType.Discount);
     }
 
