@@ -67,6 +67,10 @@ namespace SeldaBex.Tests
                 Assert.NotNull(ApiHandler.OrderStatusCheck(url, "CO000002"));
                 Assert.Null(ApiHandler.OrderStatusCheck(url, "CO999999"));
                 Assert.Equal(3, ApiHandler.GetTranslations(BackOffice.Store, url).Length);
+                Assert.Equal(0.5m, ApiHandler.GetPointRate(url));
+                Assert.Equal(3, ApiHandler.GetImages(url).Images.Length);
+                Assert.Equal(new[] { "40000", "40010", "40010,001", "40040" }, ApiHandler.GetImageLinks(url).ImageLinks.Select(l => l.KeyValue));
+                Assert.NotEmpty(ApiHandler.GetProactiveDiscounts(BackOffice.Store, url, new[] { "40030" }, null));
             }
         }
     }
