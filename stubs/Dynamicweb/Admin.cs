@@ -81,11 +81,7 @@ namespace Dynamicweb.Scheduling
 
         public void Save()
         {
-            if (ID == 0)
-            {
-                ID = Site.NextId<Task>();
-                Site.List<Task>().Add(this);
-            }
+            if (ID == 0) ID = Site.Add(this);
         }
 
         public static string MakeSafeFileName(string name) => string.Concat(name.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));

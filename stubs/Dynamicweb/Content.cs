@@ -29,8 +29,8 @@ namespace Dynamicweb.Content
     {
         public void SaveArea(Area area)
         {
-            if (area.ID == 0) area.ID = Site.NextId<Area>();
-            if (!Site.List<Area>().Contains(area)) Site.List<Area>().Add(area);
+            if (area.ID == 0) area.ID = Site.Add(area);
+            else if (!Site.List<Area>().Contains(area)) Site.List<Area>().Add(area);
         }
     }
 
@@ -64,11 +64,7 @@ namespace Dynamicweb.Content
     {
         public Page SavePage(Page page)
         {
-            if (page.ID == 0)
-            {
-                page.ID = Site.NextId<Page>();
-                Site.List<Page>().Add(page);
-            }
+            if (page.ID == 0) page.ID = Site.Add(page);
             return page;
         }
 
@@ -110,11 +106,7 @@ namespace Dynamicweb.Content
     {
         public Paragraph SaveParagraph(Paragraph paragraph)
         {
-            if (paragraph.ID == 0)
-            {
-                paragraph.ID = Site.NextId<Paragraph>();
-                Site.List<Paragraph>().Add(paragraph);
-            }
+            if (paragraph.ID == 0) paragraph.ID = Site.Add(paragraph);
             return paragraph;
         }
 
@@ -141,11 +133,7 @@ namespace Dynamicweb.Content
 
         public void SaveGridRow(GridRow row)
         {
-            if (row.ID == 0)
-            {
-                row.ID = Site.NextId<GridRow>();
-                Site.List<GridRow>().Add(row);
-            }
+            if (row.ID == 0) row.ID = Site.Add(row);
         }
     }
 }
@@ -224,11 +212,7 @@ namespace Dynamicweb.Content.Items
 
         public void Save()
         {
-            if (Id == null)
-            {
-                Id = Site.NextId<Item>().ToString();
-                Site.List<Item>().Add(this);
-            }
+            if (Id == null) Id = Site.Add(this).ToString();
         }
     }
 }
@@ -270,11 +254,7 @@ namespace Dynamicweb.Forms
 
         public void Save()
         {
-            if (ID == 0)
-            {
-                ID = Site.NextId<Form>();
-                Site.List<Form>().Add(this);
-            }
+            if (ID == 0) ID = Site.Add(this);
         }
 
         public void Delete()

@@ -123,11 +123,7 @@ namespace Dynamicweb.Ecommerce.Products
 
         public void Save(string languageId)
         {
-            if (Id == null)
-            {
-                Id = "PF" + Site.NextId<ProductField>();
-                Site.List<ProductField>().Add(this);
-            }
+            if (Id == null) Id = "PF" + Site.Add(this);
             Database.AddColumn("EcomProducts", SystemName, "NVARCHAR");
         }
 
@@ -145,11 +141,7 @@ namespace Dynamicweb.Ecommerce.Products
 
         public void Save()
         {
-            if (Id == null)
-            {
-                Id = "FO" + Site.NextId<FieldOption>();
-                Site.List<FieldOption>().Add(this);
-            }
+            if (Id == null) Id = "FO" + Site.Add(this);
         }
 
         public void Delete() => Delete(Id);

@@ -27,11 +27,7 @@ namespace Dynamicweb.EmailMarketing
 
         public void Save()
         {
-            if (ID == 0)
-            {
-                ID = Site.NextId<Email>();
-                Site.List<Email>().Add(this);
-            }
+            if (ID == 0) ID = Site.Add(this);
         }
 
         public static IEnumerable<Email> GetEmails(bool includeArchived) => Site.List<Email>().ToList();

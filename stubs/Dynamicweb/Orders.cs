@@ -327,11 +327,7 @@ namespace Dynamicweb.Ecommerce.Orders
     {
         public void Save(Payment payment)
         {
-            if (string.IsNullOrEmpty(payment.Id))
-            {
-                payment.Id = "PAY" + Site.NextId<Payment>();
-                Site.List<Payment>().Add(payment);
-            }
+            if (string.IsNullOrEmpty(payment.Id)) payment.Id = "PAY" + Site.Add(payment);
         }
 
         public Payment GetPayment(string id, string languageId) => Site.List<Payment>().FirstOrDefault(p => p.Id == id);
@@ -351,11 +347,7 @@ namespace Dynamicweb.Ecommerce.Orders
     {
         public void Save(Shipping shipping)
         {
-            if (string.IsNullOrEmpty(shipping.Id))
-            {
-                shipping.Id = "SHIP" + Site.NextId<Shipping>();
-                Site.List<Shipping>().Add(shipping);
-            }
+            if (string.IsNullOrEmpty(shipping.Id)) shipping.Id = "SHIP" + Site.Add(shipping);
         }
 
         public List<Shipping> GetShippings(string languageId) => Site.List<Shipping>().Where(s => s.LanguageId == languageId).ToList();

@@ -28,10 +28,15 @@ namespace Dynamicweb
             }
         }
 
-        /// <summary>The site's list of T, saved objects get the next id.</summary>
+        /// <summary>The site's list of T.</summary>
         public static List<T> List<T>() => Get<Store<T>>().Items;
 
-        public static int NextId<T>() => ++Get<Store<T>>().LastId;
+        /// <summary>Keeps a newly saved object in the site's list of T and gives it the next id.</summary>
+        public static int Add<T>(T item)
+        {
+            List<T>().Add(item);
+            return ++Get<Store<T>>().LastId;
+        }
 
         internal class Store<T>
         {

@@ -13,10 +13,6 @@ namespace Dynamicweb.Security.UserManagement
     public class User
     {
         private const string ExtranetUserKey = "Dynamicweb.ExtranetUserId";
-        private static readonly string[] Columns = { "AccessUserUserName", "AccessUserPassword", "AccessUserName", "AccessUserEmail", "AccessUserExternalId",
-            "AccessUserActive", "AccessUserAddress", "AccessUserAddress2", "AccessUserCity", "AccessUserZip", "AccessUserState", "AccessUserCountry",
-            "AccessUserCountryCode", "AccessUserPhone", "AccessUserMobile" };
-
         public int ID { get; private set; }
         public string UserName { get; set; }
         public string Password { get; set; }
@@ -49,12 +45,30 @@ namespace Dynamicweb.Security.UserManagement
 
         public bool HasGroup(int groupId) => Groups.Any(g => g.ID == groupId);
 
-        private object[] Values => new object[] { UserName, Password, Name, Email, ExternalID, Active, Address, Address2, City, Zip, State, Country, CountryCode, Phone, PhoneMobile };
+        /// <summary>The user's AccessUser columns with how to read and set them.</summary>
+        private static readonly (string Name, Func<User, object> Get, Action<User, object> Set)[] Map =
+        {
+            ("AccessUserUserName", u => u.UserName, (u, v) => u.UserName = (string)v),
+            ("AccessUserPassword", u => u.Password, (u, v) => u.Password = (string)v),
+            ("AccessUserName", u => u.Name, (u, v) => u.Name = (string)v),
+            ("AccessUserEmail", u => u.Email, (u, v) => u.Email = (string)v),
+            ("AccessUserExternalId", u => u.ExternalID, (u, v) => u.ExternalID = (string)v),
+            ("AccessUserActive", u => u.Active, (u, v) => u.Active = Core.Converter.ToBoolean(v)),
+            ("AccessUserAddress", u => u.Address, (u, v) => u.Address = (string)v),
+            ("AccessUserAddress2", u => u.Address2, (u, v) => u.Address2 = (string)v),
+            ("AccessUserCity", u => u.City, (u, v) => u.City = (string)v),
+            ("AccessUserZip", u => u.Zip, (u, v) => u.Zip = (string)v),
+            ("AccessUserState", u => u.State, (u, v) => u.State = (string)v),
+            ("AccessUserCountry", u => u.Country, (u, v) => u.Country = (string)v),
+            ("AccessUserCountryCode", u => u.CountryCode, (u, v) => u.CountryCode = (string)v),
+            ("AccessUserPhone", u => u.Phone, (u, v) => u.Phone = (string)v),
+            ("AccessUserMobile", u => u.PhoneMobile, (u, v) => u.PhoneMobile = (string)v),
+        };
 
         public void Save()
         {
-            var columns = Columns.Concat(CustomFieldValues.Select(v => v.CustomField.SystemName)).ToArray();
-            var values = Values.Concat(CustomFieldValues.Select(v => v.Value)).ToArray();
+            var columns = Map.Select(c => c.Name).Concat(CustomFieldValues.Select(v => v.CustomField.SystemName)).ToArray();
+            var values = Map.Select(c => c.Get(this)).Concat(CustomFieldValues.Select(v => v.Value)).ToArray();
             if (ID == 0)
             {
                 Database.ExecuteNonQuery(CommandBuilder.Create($"INSERT INTO AccessUser ({string.Join(", ", columns)}) VALUES ({string.Join(", ", columns.Select((c, i) => "{" + i + "}"))})", values));
@@ -71,11 +85,10 @@ namespace Dynamicweb.Security.UserManagement
         private static User Read(IDataRecord record)
         {
             var user = new User { ID = Convert.ToInt32(record["AccessUserId"]) };
-            var values = Columns.Select(c => record[c] == DBNull.Value ? null : record[c]).ToArray();
-            user.UserName = (string)values[0]; user.Password = (string)values[1]; user.Name = (string)values[2]; user.Email = (string)values[3];
-            user.ExternalID = (string)values[4]; user.Active = Core.Converter.ToBoolean(values[5]); user.Address = (string)values[6];
-            user.Address2 = (string)values[7]; user.City = (string)values[8]; user.Zip = (string)values[9]; user.State = (string)values[10];
-            user.Country = (string)values[11]; user.CountryCode = (string)values[12]; user.Phone = (string)values[13]; user.PhoneMobile = (string)values[14];
+            foreach (var column in Map)
+            {
+                column.Set(user, record[column.Name] == DBNull.Value ? null : record[column.Name]);
+            }
             foreach (var value in user.CustomFieldValues)
             {
                 value.Value = value.CustomField.FromDatabase(record[value.CustomField.SystemName]);
@@ -130,11 +143,7 @@ namespace Dynamicweb.Security.UserManagement
         /// <summary>Keeps the group and writes the added and removed members into their AccessUserGroups.</summary>
         public void Save()
         {
-            if (ID == 0)
-            {
-                ID = Site.NextId<Group>();
-                Site.List<Group>().Add(this);
-            }
+            if (ID == 0) ID = Site.Add(this);
             foreach (var userId in addedUsers.Concat(removedUsers))
             {
                 var ids = User.GroupIds(Database.ExecuteScalar(CommandBuilder.Create("SELECT AccessUserGroups FROM AccessUser WHERE AccessUserId = {0}", userId))).ToList();
@@ -257,11 +266,7 @@ namespace Dynamicweb.Security.UserManagement.ExternalAuthentication
 
         public void Save()
         {
-            if (ID == 0)
-            {
-                ID = Site.NextId<Provider>();
-                Site.List<Provider>().Add(this);
-            }
+            if (ID == 0) ID = Site.Add(this);
         }
 
         public static IEnumerable<Provider> GetProviders() => Site.List<Provider>().ToList();
