@@ -324,6 +324,21 @@ namespace SeldaBex.EcommerceService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="ProactiveDiscount", Namespace="http://melrivik.com/LSOmniService/Loy/2017")]
     public partial class ProactiveDiscount : object {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string OfferNo { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Description { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ItemId { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public decimal DiscountValue { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public decimal MinimumQuantity { get; set; }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -536,6 +551,12 @@ namespace SeldaBex.EcommerceService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="OrderStatusResponse", Namespace="http://melrivik.com/LSOmniService/Loy/2017")]
     public partial class OrderStatusResponse : object {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string DocumentId { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public SalesEntryStatus Status { get; set; }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -957,6 +978,15 @@ namespace SeldaBex.EcommerceService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="ReplDataTranslation", Namespace="http://melrivik.com/LSOmniService/Repl/2017")]
     public partial class ReplDataTranslation : object {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Key { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string LanguageCode { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Text { get; set; }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

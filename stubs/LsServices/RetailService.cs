@@ -271,7 +271,7 @@ namespace LsServices
 
         /// <summary>One entry per valid discount record for the items in the store, open to everyone or to the scheme.</summary>
         public ProactiveDiscount[] DiscountsGet(string storeId, string[] itemiIds, string loyaltySchemeCode) => Locked(() =>
-            Offers(storeId, loyaltySchemeCode ?? "").Where(d => itemiIds == null || itemiIds.Contains(A(d, "itemId"))).Select(d => new ProactiveDiscount()).ToArray());
+            Offers(storeId, loyaltySchemeCode ?? "").Where(d => itemiIds == null || itemiIds.Contains(A(d, "itemId"))).Select(ServiceData.Read<ProactiveDiscount>).ToArray());
 
         public Order OneListCalculate(OneList oneList) => Locked(() => Calculate(oneList.CardId, oneList.StoreId,
             oneList.Items.Select(i => new OrderLine { ItemId = i.ItemId, VariantId = i.VariantId ?? i.VariantRegistration?.Id, Quantity = i.Quantity }), new List<Priced>()));
@@ -344,7 +344,11 @@ namespace LsServices
             return record == null ? null : ServiceData.Read<SalesEntry>(record);
         });
 
-        public OrderStatusResponse OrderStatusCheck(string orderId) => Locked(() => Record("salesEntry", "id", orderId) == null ? null : new OrderStatusResponse());
+        public OrderStatusResponse OrderStatusCheck(string orderId) => Locked(() =>
+        {
+            var record = Record("salesEntry", "id", orderId);
+            return record == null ? null : new OrderStatusResponse { DocumentId = A(record, "id"), Status = ServiceData.Read<SalesEntry>(record).Status };
+        });
 
         public ReplItemResponse ReplEcommItems(ReplRequest replRequest) => Repl<ReplItemResponse>(replRequest, "item");
 

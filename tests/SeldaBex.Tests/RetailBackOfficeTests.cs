@@ -64,13 +64,13 @@ namespace SeldaBex.Tests
                 Assert.Equal(new[] { "Member prices", "Free delivery" }, contact.Account.Scheme.Perks);
                 Assert.Null(ApiHandler.GetContact("99999", url));
 
-                Assert.NotNull(ApiHandler.OrderStatusCheck(url, "CO000002"));
+                Assert.Equal(EcommerceService.SalesEntryStatus.Complete, ApiHandler.OrderStatusCheck(url, "CO000002").Status);
                 Assert.Null(ApiHandler.OrderStatusCheck(url, "CO999999"));
-                Assert.Equal(3, ApiHandler.GetTranslations(BackOffice.Store, url).Length);
+                Assert.Equal("Stuttermabolur", ApiHandler.GetTranslations(BackOffice.Store, url).Single(t => t.Key == "Item:40010:Description").Text);
                 Assert.Equal(0.5m, ApiHandler.GetPointRate(url));
                 Assert.Equal(3, ApiHandler.GetImages(url).Images.Length);
                 Assert.Equal(new[] { "40000", "40010", "40010,001", "40040" }, ApiHandler.GetImageLinks(url).ImageLinks.Select(l => l.KeyValue));
-                Assert.NotEmpty(ApiHandler.GetProactiveDiscounts(BackOffice.Store, url, new[] { "40030" }, null));
+                Assert.Equal(new[] { "3 bags of coffee: 10% off", "Cup and coffee: 5% off" }, ApiHandler.GetProactiveDiscounts(BackOffice.Store, url, new[] { "40030" }, null).Select(d => d.Description));
             }
         }
     }
