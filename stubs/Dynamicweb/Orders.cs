@@ -202,7 +202,7 @@ namespace Dynamicweb.Ecommerce.Orders
 
         public void Save(string id)
         {
-            Database.AddColumn("EcomOrders", SystemName, "NVARCHAR");
+            Database.AddColumn("EcomOrders", SystemName, TypeId == 3 ? "BIT" : "NVARCHAR");
             if (!Site.List<OrderField>().Contains(this)) Site.List<OrderField>().Add(this);
         }
 

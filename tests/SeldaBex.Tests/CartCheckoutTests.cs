@@ -262,6 +262,10 @@ namespace SeldaBex.Tests
                 (order.TransactionCardType, order.TransactionCardNumber, order.TransactionNumber) = ("VISA", "4242", "pi_1");
                 shop.Site.NewRequest("SpendPointsChangedTo=true");
                 Loaded(order);
+                // The platform saves the cart; a later request, as a payment callback would, reads it back from the database.
+                Services.Orders.Save(order);
+                shop.Site.NewRequest();
+                order = Services.Orders.GetById(order.Id);
 
                 CheckOut(order);
 
