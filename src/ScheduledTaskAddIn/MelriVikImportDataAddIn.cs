@@ -862,7 +862,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                     {
                         //detaljeinfo
                         newRow.Add("DetailProductId", variants[mapping.Key].Key);
-                        newRow.Add("DetailVariantId", variants[mapping.Key].Value);
+                        newRow.Add("DetailVariantId", variants[mapping.Key].Value.CleanInput());
                         newRow.Add("DetailId", mapping.Key + variants[mapping.Key].Value + imageId);
                         newRow.Add("DetailSortOrder", mapping.Value[imageId]);
                     }

@@ -89,7 +89,11 @@ namespace SeldaBex.Tests
                 Assert.Equal(new[] { "40000|1|2490|12|/Images/IMG-CUP.jpg", "40010|4|3990|11|/Images/IMG-SHIRT-RED.jpg", "40020|3|18990|2|", "40030|1|1290|30|" },
                     Rows("SELECT ProductId, COUNT(*), MAX(ProductPrice), MAX(ProductStock), MAX(IFNULL(ProductImageLarge, '')) FROM EcomProducts GROUP BY ProductId ORDER BY ProductId"));
                 Assert.Equal(new[] { "40000.0.ISK|2190", "40000.6.ISK|1990", "40010003.0.ISK|3490" }, Rows("SELECT PriceId, PriceAmount FROM EcomPrices ORDER BY PriceId"));
-                Assert.Equal(new[] { "M1001|5", "P1001|10", "P1002|15", "P1002|15", "P1003|20" }, Rows("SELECT DiscountExternalId, DiscountPercentage FROM EcomDiscount ORDER BY 1"));
+                Assert.Equal(new[] { "M1001|5", "P1001|10", "P1002|15", "P1002|15", "P1003|20", "P1004|5" }, Rows("SELECT DiscountExternalId, DiscountPercentage FROM EcomDiscount ORDER BY 1"));
+                // A variant's image row and a variant's discount name the variant as its product row does.
+                Assert.Equal(new[] { "40010|COLOURFASHIONRED_SIZEFASHIONM" }, Rows("SELECT ProductId, ProductVariantId FROM EcomDetails JOIN EcomProducts ON ProductId = DetailProductId AND ProductVariantId = DetailVariantId WHERE DetailVariantId <> ''"));
+                Assert.Equal(new[] { "P1004|40010|COLOURFASHIONRED_SIZEFASHIONM" },
+                    Rows("SELECT DiscountExternalId, ProductId, ProductVariantId FROM EcomDiscount JOIN EcomProducts ON DiscountProductsAndGroups = '[some][p:' || ProductId || ',' || ProductVariantId || ']' WHERE ProductVariantId <> ''"));
                 Assert.Equal(new[] { "EUR|150", "ISK|1", "USD|138.5" }, Rows("SELECT CurrencyCode, CurrencyRate FROM EcomCurrencies ORDER BY 1"));
                 // The linked images that are not deleted.
                 Assert.Equal(new[] { "IMG-CUP.jpg", "IMG-SHIRT-RED.jpg" }, Directory.GetFiles(site.MapPath("/Files/Images")).Select(Path.GetFileName).OrderBy(f => f));
@@ -99,7 +103,8 @@ namespace SeldaBex.Tests
                 Assert.Contains("<Field Name=\"CustomField_FIT\"", File.ReadAllText(site.MapPath("/Files/System/Repositories/Products/Products.query")));
                 Assert.Equal(new[] { "Material=CustomField_MATERIAL", "Fit=CustomField_FIT" },
                     XElement.Load(site.MapPath("/Files/System/Repositories/Products/Products.facets")).Elements("Facet").Select(f => f.Attribute("Name").Value + "=" + f.Attribute("Field").Value));
-            });
+            }, data => data.Root.Element("retail").Element("discount").AddBeforeSelf(XElement.Parse(
+                "<discount offerNo=\"P1004\" type=\"DiscOffer\" description=\"Red M T-shirt: 5% off\" itemId=\"40010\" variantId=\"001\" discountValue=\"5\" minimumQuantity=\"1\" priorityNo=\"5\" />")));
         }
 
         [Fact]

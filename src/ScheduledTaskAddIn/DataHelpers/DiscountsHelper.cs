@@ -2,6 +2,7 @@ using Dynamicweb.Data;
 using Dynamicweb.Ecommerce;
 using Dynamicweb.Security.UserManagement;
 using SeldaBex.EcommerceService;
+using SeldaBex.Extensions;
 using System;
 using System.Collections.Generic;
 using Dynamicweb.Core;
@@ -294,7 +295,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                 KeyValuePair<string, string> variant;
                 if(variants.TryGetValue(variantUniqId, out variant))
                 {
-                    return variant.Value;
+                    return variant.Value.CleanInput();
                 }
             }
             return variantId;
