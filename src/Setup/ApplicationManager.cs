@@ -418,8 +418,8 @@ namespace SeldaBex.Setup
             {
                 var paragraphs = paragraphService.GetParagraphsByPageId(cartPage.ID);
                 // Finds the checkout paragraph by its header text, case-insensitive. The first
-                // match wins. A paragraph with a null header would throw here.
-                var oneStepCheckoutParagraph = paragraphs.FirstOrDefault(p => p.Header.ToLower().Contains("One step checkout".ToLower()));
+                // match wins. A paragraph with no header does not match.
+                var oneStepCheckoutParagraph = paragraphs.FirstOrDefault(p => p.Header != null && p.Header.ToLower().Contains("One step checkout".ToLower()));
                 if (oneStepCheckoutParagraph != null)
                 {
                     GridService gridService = new GridService();
@@ -436,9 +436,8 @@ namespace SeldaBex.Setup
                         }
                         else
                         {
-                            // Only the property is changed here and these paragraphs are never
-                            // saved. Only the grid row changes above are stored.
                             p.ShowParagraph = false;
+                            paragraphService.SaveParagraph(p);
                         }
                     }
                     );

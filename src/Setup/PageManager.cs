@@ -169,7 +169,7 @@ namespace SeldaBex.Setup
                 forgotPasswordPage.MenuText = forgotPasswordTitle;
                 forgotPasswordPage.NavigationTag = forgotPasswordNT;
                 forgotPasswordPage.ParentPageId = myAccountPage?.ID ?? 0;
-                forgotPasswordPage.Active = false;
+                forgotPasswordPage.Active = true;
                 MakePageAvailableForVisualEditor(forgotPasswordPage);
                 forgotPasswordPage = pageService.SavePage(forgotPasswordPage);
                 StoreCreatedPage(forgotPasswordPage);
@@ -230,7 +230,7 @@ namespace SeldaBex.Setup
                         var item = new Item(def.ItemType);
                         item.Save();
                         row.ItemId = item.Id;
-                        row.Sort = 1;
+                        row.Sort = Math.Max(paragraph.Sort, 1);
                         row.Container = container.Name;
                         row.DefinitionId = def.Id;
                         Grids.SaveGridRow(row);
@@ -267,8 +267,8 @@ namespace SeldaBex.Setup
 
         /// <summary>
         /// Creates the change password page with the current password, new password and submit
-        /// fields. Unlike the forgot and recover pages, it is left active and no permission is set
-        /// here. It returns null if the page already exists.
+        /// fields. Unlike the forgot and recover pages, no permission is set here. It returns null
+        /// if the page already exists.
         /// </summary>
         public Page CreateChangePasswordPage(Area area)
         {

@@ -45,6 +45,7 @@ namespace SeldaBex.Tests
             var account = pages.SavePage(new Page(area.ID) { MenuText = "My account" });
             pages.SavePage(new Page(area.ID) { MenuText = "Dashboard", NavigationTag = "CustomerDashboard", ParentPageId = account.ID });
             var cart = pages.SavePage(new Page(area.ID) { MenuText = "Cart", NavigationTag = "CartPage" });
+            new ParagraphService().SaveParagraph(new Paragraph(cart.ID) { ShowParagraph = true });
             var row = new GridRow(cart.ID) { Active = true };
             new GridService().SaveGridRow(row);
             new ParagraphService().SaveParagraph(new Paragraph(cart.ID) { Header = "Cart", GridRowId = row.ID, Sort = 1 });
@@ -106,7 +107,7 @@ namespace SeldaBex.Tests
                 foreach (var (title, fields) in new[] { ("Forgot Password", "Email Resetpassword"), ("Change Password", "OldPassword NewPassword ChangePassword"), ("Recover password", "Recoverytoken RecoveryEmail NewPassword RecoverPassword") })
                 {
                     var page = pages.GetPagesByTitle(title).Single();
-                    Assert.Equal(account.ID, page.ParentPageId);
+                    Assert.Equal((account.ID, true), (page.ParentPageId, page.Active));
                     var paragraph = paragraphs.GetParagraphsByPageId(page.ID).Single();
                     var formId = Converter.ToInt32(Properties.GetParagraphModuleSettings(paragraph.ID, false)["FormID"]);
                     Assert.Equal(fields, string.Join(" ", Field.GetFieldsByFormId(formId).Select(f => f.SystemName)));
@@ -136,10 +137,12 @@ namespace SeldaBex.Tests
                 var checkout = new Dynamicweb.Content.Items.Queries.Repository("Checkout").SelectById((string)ecommerce["Checkout"]);
                 Assert.Equal(new object[] { false, true, true, true }, new[] { ecommerce["ShowChangePasswordButton"], checkout["HideVoucher"], checkout["HideRecurringOrder"], checkout["HideComment"] });
 
+                // The other paragraphs of the cart page, one without a header, are hidden: by their row or themselves.
                 var cart = paragraphs.GetParagraphsByPageId(pages.GetPageByNavigationTag(area.ID, "CartPage").ID);
-                Assert.False(new GridService().GetGridRowById(cart[0].GridRowId).Active);
-                Assert.True(cart[1].ShowParagraph);
-                var checkoutSettings = Properties.GetParagraphModuleSettings(cart[1].ID, false);
+                Assert.False(cart[0].ShowParagraph);
+                Assert.False(new GridService().GetGridRowById(cart[1].GridRowId).Active);
+                Assert.True(cart[2].ShowParagraph);
+                var checkoutSettings = Properties.GetParagraphModuleSettings(cart[2].ID, false);
                 Assert.Equal(("true", "true", "7"), (checkoutSettings["SelectAllPayments"], checkoutSettings["SelectAllDeliveries"], checkoutSettings["ReceiptPage"]));
 
                 var group = Group.GetGroups().Single(g => g.Name == "LsCustomers");
