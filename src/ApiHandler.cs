@@ -81,23 +81,24 @@ namespace SeldaBex
                  
             var offer = new OneList();
             var dictmerge = new Dictionary<string, Dynamicweb.Ecommerce.Orders.OrderLine>();
+            var quantities = new Dictionary<string, double>();
 
             foreach (var line in order.OrderLines)
             {
                 if (line.OrderLineType == OrderLineType.Product)
                 {
                     // Lines that share a product number are merged into one entry so each item is
-                    // sent once. The first line of each number is kept, and later quantities are
-                    // added to it. Because that line object is the one held by the shop order, its
-                    // Quantity is changed there as well. For example, lines of 2 and 3 for the
-                    // same number leave one entry with quantity 5.
+                    // sent once. The first line of each number is kept, and the quantities are
+                    // summed beside it, so the shop order's lines stay as they are. For example,
+                    // lines of 2 and 3 for the same number leave one entry with quantity 5.
                     if (dictmerge.Keys.Contains(line.ProductNumber))
                     {
-                        dictmerge[line.ProductNumber].Quantity = dictmerge[line.ProductNumber].Quantity + line.Quantity;
+                        quantities[line.ProductNumber] = quantities[line.ProductNumber] + line.Quantity;
                     }
                     else
                     {
                         dictmerge.Add(line.ProductNumber, line);
+                        quantities.Add(line.ProductNumber, line.Quantity);
                     }
                 }
             }
@@ -154,7 +155,7 @@ namespace SeldaBex
                     {
                         Id = variantid
                     },
-                    Quantity = (decimal)item.Quantity   
+                    Quantity = (decimal)quantities[item.ProductNumber]
                 };
 
                 offer.Items[j] = offeritem;
@@ -170,9 +171,8 @@ namespace SeldaBex
             {
                 Logger.Instance.Log(ErrorLevel.Error, "Error OrderFromBasket OneListCalculate: " + e.Message);
                 error = e.Message;
-                // Rethrowing with "throw e" resets the stack trace to this point. The message is
-                // already logged above.
-                throw e;
+                // The message is already logged above; the exception goes on with its stack trace.
+                throw;
             }
             return ls_response;
         }
@@ -439,8 +439,7 @@ namespace SeldaBex
         }
 
         /// <summary>
-        /// The lastKey argument goes only into the initial request. The loop then starts from empty
-        /// keys (lk and mk), so paging always begins from the first record.
+        /// Paging starts from the given lastKey (empty: the first record).
         /// </summary>
         public static List<ReplImage> GetImages(string shopId, string lastKey, string serviceUrl, int batchSize = 20){
             var result = new List<ReplImage>();
@@ -448,7 +447,7 @@ namespace SeldaBex
 
             var request = GetReplRequest(shopId, true, lastKey, string.Empty);
             request.BatchSize = batchSize;
-            var lk = string.Empty;
+            var lk = lastKey;
             var mk = string.Empty;
             while (true){
                 request.LastKey = lk;
@@ -650,7 +649,7 @@ namespace SeldaBex
             catch (Exception e)
             {
                 error = e.Message;
-                throw e;
+                throw;
             }
             return result;
         }
@@ -829,10 +828,18 @@ namespace SeldaBex
         {
             UCServiceClient client = Config.GetClient(serviceUrl);
 
-            // Makes one request with null keys and no loop, so only the first response page of
-            // translations is returned.
-            ReplDataTranslationResponse result = client.ReplEcommDataTranslation(GetReplRequest(store, true, null, null));
-            return result.Texts;
+            // Requests page after page, from the keys of the last response, until no records remain.
+            var request = GetReplRequest(store, true, null, null);
+            var texts = new List<ReplDataTranslation>();
+            ReplDataTranslationResponse result;
+            do
+            {
+                result = client.ReplEcommDataTranslation(request);
+                texts.AddRange(result.Texts);
+                request.LastKey = result.LastKey;
+                request.MaxKey = result.MaxKey;
+            } while (result.RecordsRemaining > 0);
+            return texts.ToArray();
         }
 
         /// <summary>
@@ -1010,9 +1017,8 @@ namespace SeldaBex
             {
                 var sLocations = new ActivityUploadLocations();
                 port.UploadActivityLocations(ref sLocations);
-                // First() throws when the returned location array is empty. Its result is not used
-                // otherwise.
-                sLocations.ActivityLocations.First();
+                // No locations come back as an empty array.
+                sLocations.ActivityLocations = sLocations.ActivityLocations ?? new ActivityLocations[0];
                 return sLocations.ActivityLocations;
             }
         }

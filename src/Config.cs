@@ -10,19 +10,21 @@ namespace SeldaBex
     {
         public static UCServiceClient GetClient(string ServiceUrl)
         {
-            UCServiceClient client = new UCServiceClient(GetBinding(), new EndpointAddress(ServiceUrl));
+            UCServiceClient client = new UCServiceClient(GetBinding(ServiceUrl), new EndpointAddress(ServiceUrl));
             client.ClientCredentials.UserName.UserName = Helpers.GetServiceClientUserName();
             client.ClientCredentials.UserName.Password = Helpers.GetServiceClientPassword();
 
             return client;
         }
-        static BasicHttpBinding GetBinding()
+        static BasicHttpBinding GetBinding(string ServiceUrl)
         {
             BasicHttpBinding binding = new BasicHttpBinding();
             binding.ReaderQuotas.MaxStringContentLength = Int32.MaxValue;
 
-            binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
-            binding.Security.Mode = BasicHttpSecurityMode.TransportCredentialOnly;
+            // The Basic credentials are sent only over https; a plain http URL gets no credentials.
+            bool https = new Uri(ServiceUrl).Scheme == Uri.UriSchemeHttps;
+            binding.Security.Transport.ClientCredentialType = https ? HttpClientCredentialType.Basic : HttpClientCredentialType.None;
+            binding.Security.Mode = https ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None;
 
             binding.MaxReceivedMessageSize = 2147483647;
             binding.MaxBufferSize = Int32.MaxValue;

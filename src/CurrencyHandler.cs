@@ -35,13 +35,16 @@ namespace SeldaBex
             request.BatchSize = batchSize;
             var ws = Config.GetClient(serviceUrl);
             EcommerceService.ReplCurrencyExchRateResponse response;
-            // Keeps requesting with the same request object until the service reports no records
-            // remaining; the loop never ends if that count stays above zero.
+            // Keeps requesting the next batch, from the keys of the last response, until the service
+            // reports no records remaining.
             do
             {
                 response = ws.ReplEcommCurrencyRate(request);
                 currencies.AddRange(response.CurrencyExchRates);
+                request.LastKey = response.LastKey;
+                request.MaxKey = response.MaxKey;
             } while (response.RecordsRemaining > 0);
+            ws.Close();
 
             return currencies;
         }

@@ -29,6 +29,13 @@ namespace SeldaBex
             HttpContext.Current.Items["processed"] = true;
             var loop = $"Ecom:IntegrationCustomerCenter.{callType}";
 
+            // Only an order of the user's own card is shown.
+            var cardId = (string)user.CustomFieldValues?.FirstOrDefault(x => x.CustomField.Name == "CardID")?.Value;
+            if (string.IsNullOrEmpty(cardId) || !ApiHandler.GetOrderHistory(cardId, Helpers.GetUrl()).Any(x => x.Id == itemID))
+            {
+                return template;
+            }
+
             SalesEntry salesEntry = ApiHandler.GetOrder(itemID, Helpers.GetUrl());
 
             template.SetTag("ClickAndCollectOrder", salesEntry.ClickAndCollectOrder);
@@ -103,7 +110,7 @@ namespace SeldaBex
                 loopTemplate.CommitLoop();
             }
 
-            SetUrlTags(loopTemplate);
+            SetUrlTags(template);
 
             return template;
         }
@@ -169,7 +176,7 @@ namespace SeldaBex
                 counter++;
             }
 
-            SetUrlTags(loopTemplate);
+            SetUrlTags(template);
 
             return template;
         }

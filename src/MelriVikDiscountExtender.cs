@@ -146,9 +146,9 @@ namespace SeldaBex
             // treated as anonymous.
             if (userId > 0)
             {
-                // A signed-in user qualifies only for discounts bound to their own user id or to
-                // one of their groups; unrestricted discounts fail this check.
-                if ((discount.UserId > 0 || (discount.UserGroupId != null && discount.UserGroupId.Value > 0)) &&
+                // A signed-in user qualifies for unrestricted discounts and for discounts bound to
+                // their own user id or to one of their groups.
+                if (!(discount.UserId > 0 || (discount.UserGroupId != null && discount.UserGroupId.Value > 0)) ||
                     ((discount.UserId > 0 && discount.UserId == userId) ||
                      (discount.UserGroupId != null && user.HasGroup(discount.UserGroupId.Value))))
                 {

@@ -334,9 +334,9 @@ namespace SeldaBex
                     }
                     else
                     {
-                        // This is a substring match on the stored comma-separated list. "A1" also
-                        // matches an item such as "A10".
-                        return customFieldValue.Value.ToString().Contains(value);
+                        // The value must be a whole item of the stored ", "-separated list, so "A1"
+                        // does not match an item such as "A10".
+                        return (", " + customFieldValue.Value + ", ").Contains(", " + value + ", ");
                     }
                 }
                 else return false;

@@ -195,9 +195,11 @@ namespace SeldaBex
             bool spendPoints = false;
 
             var user = Dynamicweb.Security.UserManagement.User.GetUserByID(ecomOrder.CustomerAccessUserId);
-            // A failed lookup here leaves lsOrder null and the next uses throw; error is later
-            // overwritten by the export call.
+            // A basket the service does not price leaves lsOrder null: the export stops there
+            // with error as the lookup set it.
             var lsOrder = ApiHandler.OrderFromBasket(ecomOrder, user, out error, shop, serviceUrl);
+            if (lsOrder == null)
+                return false;
 
             // Anonymous orders have no user, so no contact id is sent.
             if (user != null)
@@ -257,6 +259,8 @@ namespace SeldaBex
             }
 
             var exportResponse = ApiHandler.ExportOrder(lsOrder, out error, serviceUrl);
+            if (exportResponse == null)
+                return false;
 
             ecomOrder.AllowOverridePrices = true;
 
@@ -390,8 +394,8 @@ namespace SeldaBex
         {
             OrderLine result = null;
             // The local product number is ItemId, with ",VariantId" added when a variant exists,
-            // e.g. "100,2"; a null VariantId also adds a comma.
-            string productNumber = melriVikOrderLine.ItemId + (melriVikOrderLine.VariantId != "" ? "," + melriVikOrderLine.VariantId : "");
+            // e.g. "100,2".
+            string productNumber = melriVikOrderLine.ItemId + (!string.IsNullOrEmpty(melriVikOrderLine.VariantId) ? "," + melriVikOrderLine.VariantId : "");
 
             try
             {

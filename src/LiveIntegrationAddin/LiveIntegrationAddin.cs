@@ -135,7 +135,7 @@ namespace SeldaBex.LiveIntegrationAddin
 
 
 		[AddInParameter("Store")]
-		[AddInParameterEditor(typeof(TextParameterEditor), "NewGUI=true;")]
+		[AddInParameterEditor(typeof(DropDownParameterEditor), "NewGUI=true;")]
 		public string Store { get; set; }
 
 		[AddInParameter("Destination Shop")]

@@ -112,6 +112,12 @@ namespace SeldaBex.LsLoginProvider
                     var user =
                         User.GetUserBySql("select * from accessuser where accessuserExternalId='" + (memberContact.Id ?? "").Replace("'", "''") +
                                           "'");
+                    // A member without a local account yet gets one, tied to the contact and its card.
+                    if (user == null)
+                    {
+                        user = new User { UserName = memberContact.UserName, Name = memberContact.Name, Email = memberContact.Email, ExternalID = memberContact.Id };
+                        user.CustomFieldValues.FirstOrDefault(x => x.CustomField.Name == "CardID").Value = (memberContact.Cards.Length > 0) ? memberContact.Cards[0].Id : string.Empty;
+                    }
                     Helpers.SetPointBalance(user, memberContact.Account.PointBalance);
 
                     HttpContext.Current.Items["LoginInProgress"] = true;

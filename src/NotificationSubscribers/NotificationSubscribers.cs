@@ -49,7 +49,8 @@ namespace SeldaBex.NotificationSubscribers
 
                 if (Dynamicweb.Environment.ExecutingContext.IsFrontEnd())
                 {
-                    if (CurrentUser.IsNew)
+                    // An account that a login creates for its member is not a new contact.
+                    if (CurrentUser.IsNew && !Converter.ToBoolean(HttpContext.Current.Items["LoginInProgress"]))
                     {
                         MemberContact member = ApiHandler.CreateContact(CurrentUser, sUrl);
 
@@ -195,7 +196,7 @@ namespace SeldaBex.NotificationSubscribers
                 catch (Exception exc)
                 {
                     Logger.Instance.Log(ErrorLevel.Error, "Error saving order to LS:" + exc?.Message + ". Stack:" + exc?.StackTrace);
-                    throw exc;
+                    throw;
                 }
 
                 if (Dynamicweb.Security.UserManagement.User.GetCurrentExtranetUser() != null)

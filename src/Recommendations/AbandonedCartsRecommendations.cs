@@ -43,7 +43,7 @@ namespace SeldaBex.Recommendations
                 // click-and-collect.
                 builder.Add("      AND (ClickAndCollectStore = {0} OR ShipFromLocalStore = {0})", store);
             }
-            builder.Add("    GROUP BY AccessUser_CardID, OrderLineProductId, ClickAndCollectStore,ShipFromLocalStore");
+            builder.Add("    GROUP BY AccessUser_CardID, OrderLineProductId, CASE WHEN ISNull(ClickAndCollectStore, '') <> '' THEN ClickAndCollectStore ELSE ShipFromLocalStore END");
             builder.Add("  ) r");
             builder.Add(") ranked WHERE ranked.Row# = 1");
             builder.Add("GROUP BY ranked.Shop, ranked.AccessUser_CardID");

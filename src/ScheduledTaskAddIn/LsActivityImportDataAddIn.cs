@@ -61,6 +61,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                 if (string.IsNullOrEmpty(ActivityTypeImportActivity))
                 {
                     Logger.Log("Import activity has not been selected");
+                    ok = false;
                     return false;
                 }
 
@@ -80,11 +81,11 @@ namespace SeldaBex.ScheduledTaskAddIn
                 activityTypesJob = new Job(Context.Current.Server.MapPath("/Files/" + Dynamicweb.Content.Files.FilesAndFolders.GetFilesFolderName() + @"/Integration/jobs/") + ActivityTypeImportActivity + ".xml", Path.GetFileName(dataLogFileFullPath));
 
                 // An exact type match is required, so a subclass of XmlProvider is rejected too.
-                // Both early returns skip the mail and the result log, but the finally block still
-                // runs with ok set to true.
+                // Both early returns fail the task: the finally block mails and logs the failure.
                 if (activityTypesJob.Source.GetType() != typeof(XmlProvider))
                 {
                     Logger.Log("Activity source must be of type XmlProvider");
+                    ok = false;
                     return false;
                 }
 
@@ -117,13 +118,15 @@ namespace SeldaBex.ScheduledTaskAddIn
                 try
                 {
                     Logger.Log("Importing Ecommerce items - see logfile: " + logFileName);
-                    activityTypesJob.Run();
+                    ok = activityTypesJob.Run();
                     Logger.Log("Ecommerce import complete import complete");
                 }
                 catch (Exception exc)
                 {
                     Logger.Log(String.Format("{0}: Error occured: {1}{2}", DateTime.Now.ToString(), exc.Message,
                         Environment.NewLine));
+                    errors.Add(exc.Message);
+                    ok = false;
                 }
             }
             catch (Exception ex)

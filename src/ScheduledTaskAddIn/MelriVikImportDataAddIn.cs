@@ -981,9 +981,9 @@ namespace SeldaBex.ScheduledTaskAddIn
                         newRow.Add("AccessUser_LSClub", loyaltyInfo.Account?.Scheme?.Club?.Name);
                         newRow.Add("AccessUser_LSClubLevel", loyaltyInfo.Account?.Scheme?.Description);
                         newRow.Add("AccessUser_LSClubNextLevel", loyaltyInfo.Account?.Scheme?.NextScheme?.Description);
-                        newRow.Add("AccessUser_LSNextLevelPointsNeeded", loyaltyInfo.Account?.Scheme.PointsNeeded);
+                        newRow.Add("AccessUser_LSNextLevelPointsNeeded", loyaltyInfo.Account?.Scheme?.PointsNeeded);
                         newRow.Add("AccessUser_LSProfiles", string.Join(", ", loyaltyInfo.Profiles.Select(p => p.Description)));
-                        newRow.Add("AccessUser_LSPerks", string.Join(", ", loyaltyInfo.Account?.Scheme?.Perks));
+                        newRow.Add("AccessUser_LSPerks", string.Join(", ", loyaltyInfo.Account?.Scheme?.Perks ?? new string[0]));
                     }
                     else
                     {
@@ -1113,8 +1113,8 @@ namespace SeldaBex.ScheduledTaskAddIn
                 shopGroupRows.Add("ShopGroupShopID", DestinationShop);
                 ecomGroupRelations.Add(shopGroupRows);
 
-                // Only nodes with a non-empty parent get a relation row. The parent id is written
-                // as it comes, not cleaned, unlike the group id.
+                // Only nodes with a non-empty parent get a relation row. The parent id is cleaned
+                // as the group id is.
                 if (hierarchy.ParentNode != null)
                 {
                     if (!string.IsNullOrEmpty(hierarchy.ParentNode))
@@ -1123,7 +1123,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                         {
                             var rowNode = new Dictionary<string, object>();
                             rowNode.Add("GroupRelationsGroupId", hierarchy.Id.CleanInput());
-                            rowNode.Add("GroupRelationsParentId", hierarchy.ParentNode);
+                            rowNode.Add("GroupRelationsParentId", hierarchy.ParentNode.CleanInput());
                             groupProductRelations.Add(rowNode);
                         }
                         catch (Exception ex)

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Dynamicweb.Data;
 using SeldaBex.LiveIntegrationAddin;
 using SeldaBex.ScheduledTaskAddIn;
@@ -67,7 +68,7 @@ namespace SeldaBex.Tests
         }
 
         [Fact]
-        public void TypeImportFailsWithoutASelectedJobOrWithANonXmlSource()
+        public void TypeImportFailsWithoutASelectedJobWithANonXmlSourceOrWhenTheJobFails()
         {
             WithBooking((site, services) =>
             {
@@ -76,6 +77,14 @@ namespace SeldaBex.Tests
                 Assert.False(ImportTask(services.ActivityUrl, "").Run());
                 Assert.False(ImportTask(services.ActivityUrl, "FromSql").Run());
                 Assert.False(File.Exists(site.MapPath("/Files/Files/Integration/ActivityTypes.xml")));
+                // A job that fails while it runs: the table wants a column the types do not have.
+                WriteJob(site, "ActivityTypes", "XmlProvider");
+                Database.ExecuteNonQuery(CommandBuilder.Create("CREATE TABLE ActivityTypes (ActivityCode TEXT, ActivityDescription TEXT, Season TEXT NOT NULL)"));
+                Assert.False(ImportTask(services.ActivityUrl, "ActivityTypes").Run());
+                // Each run mails and logs its failure.
+                var log = File.ReadAllText(site.MapPath("/Files/System/Log/ScheduledTasks/LsActivityImportDataAddIn.log"));
+                Assert.Equal(3, log.Split('\n').Count(l => l.EndsWith("Task result: failure")));
+                Assert.DoesNotContain("success", log);
             });
         }
 
@@ -85,6 +94,12 @@ namespace SeldaBex.Tests
             WithBooking((site, services) =>
             {
                 Assert.Equal(new[] { "REK:S0001", "AKU:S0002" }, Helpers.GetActivityLocations().Select(l => l.Code + ":" + l.RetailStore));
+                using (var none = new LsServicesHost(d => d.Descendants("location").Remove()))
+                {
+                    Settings(none.ActivityUrl).SaveSettings();
+                    Assert.Empty(Helpers.GetActivityLocations());
+                    Settings(services.ActivityUrl).SaveSettings();
+                }
                 Assert.Equal(new[] { "WHALE", "RAFT" }, Helpers.GetActivityTypes().Select(t => t.ActivityCode));
                 Assert.Equal(3, Helpers.GetActivityProducts().Length);
                 Assert.Equal(new[] { "ACT-WHALE", "ACT-WHALE-N" }, Helpers.GetActivityProductsByType("WHALE").Select(p => p.ProductNo));

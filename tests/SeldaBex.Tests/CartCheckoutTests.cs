@@ -314,7 +314,7 @@ namespace SeldaBex.Tests
         {
             using (var shop = new Shop())
             {
-                var order = shop.Cart(null, ("40000", 1));
+                var order = shop.Cart(null, ("40000", 2), ("40000", 1));
                 var settings = shop.BackOffice.Settings();
                 settings.WebServiceURI = $"http://127.0.0.1:{LsServicesHost.FreePort()}/UCService.svc";
                 settings.SaveSettings();
@@ -322,6 +322,8 @@ namespace SeldaBex.Tests
                 Assert.ThrowsAny<Exception>(() => CheckOut(order));
 
                 Assert.Null(Services.Orders.GetById(order.Id).IntegrationOrderId);
+                // The order's lines of one product number keep their quantities.
+                Assert.Equal(new[] { 2d, 1d }, order.OrderLines.Select(l => l.Quantity));
                 Assert.Contains("[Error] Error saving order to LS:", File.ReadAllText(shop.Site.MapPath($"/Files/System/Log/SeldaBex/{DateTime.Now:yyyy-MM-dd}.log")));
             }
         }

@@ -58,8 +58,8 @@ namespace SeldaBex.Tests
                 Assert.Equal("S0002", orders.Iterations[0]["OrderStoreId"]);
                 Assert.Equal(1000m, orders.Iterations[0]["OrderPointsUsedInOrder"]);
                 Assert.Equal(387m, orders.Iterations[0]["OrderTotalDiscount"]);
-                Assert.Equal(member.ID.ToString(), orders.Tags["UrlUserID"]);
-                Assert.Equal("SHOP1", orders.Tags["UrlShopID"]);
+                Assert.Equal(member.ID.ToString(), list.Tags["UrlUserID"]);
+                Assert.Equal("SHOP1", list.Tags["UrlShopID"]);
 
                 site.NewRequest();
                 var details = new LsActivityLiveIntegrationAddIn().RetrieveItemDetailsFromRemoteSystem(new Template(), "OpenOrder", member, "CO000002");
@@ -80,7 +80,11 @@ namespace SeldaBex.Tests
                 var payments = details.GetLoop(Loop + "PaymentLineLoop");
                 Assert.Equal(new[] { "LOY", "ISK" }, payments.Iterations.Select(p => p["CurrencyCode"]));
                 Assert.Equal(1000m, payments.Iterations[0]["FinalizedAmount"]);
-                Assert.Equal(member.ID.ToString(), payments.Tags["UrlUserID"]);
+                Assert.Equal(member.ID.ToString(), details.Tags["UrlUserID"]);
+
+                // Another card's order is not shown.
+                site.NewRequest();
+                Assert.Empty(new LiveIntegrationAddIn().RetrieveItemDetailsFromRemoteSystem(new Template(), "OpenOrder", member, "CO000003").Tags);
             });
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Web;
 using System.Xml.Linq;
 using Dynamicweb.Data;
 using Dynamicweb.Ecommerce;
@@ -80,20 +81,27 @@ namespace SeldaBex.Tests
         {
             WithShop((site, office) =>
             {
-                Assert.True(Task(office.RetailUrl, Everything).Run());
+                // On a thread of its own, so that a replication that never ends fails the test.
+                var context = HttpContext.Current;
+                var run = System.Threading.Tasks.Task.Run(() => { HttpContext.Current = context; return Task(office.RetailUrl, Everything).Run(); });
+                Assert.True(run.Wait(TimeSpan.FromMinutes(2)) && run.Result);
 
                 Assert.EndsWith("Mail (Information): Scheduled task completed successfully\nTask result: success\n", TaskLog(site));
-                Assert.Equal(new[] { "CLOTHES|", "COFFEE|KITCHEN", "CUPS|KITCHEN", "KITCHEN|", "SHIRTS|CLOTHES", "SHOES|CLOTHES", "WEB|" },
+                // A parent id is cleaned as the group ids are.
+                Assert.Equal(new[] { "CLOTHES|", "COFFEE|KITCHEN", "CUPS|KITCHEN", "GIFT_CARDS|GIFT_IDEAS", "GIFT_IDEAS|", "KITCHEN|", "SHIRTS|CLOTHES", "SHOES|CLOTHES", "WEB|" },
                     Rows("SELECT GroupId, IFNULL(GroupRelationsParentId, '') FROM EcomGroups LEFT JOIN EcomGroupRelations ON GroupRelationsGroupId = GroupId ORDER BY GroupId"));
                 // The deleted item is left out; variants are products of their own; stock is the store's.
                 Assert.Equal(new[] { "40000|1|2490|12|/Images/IMG-CUP.jpg", "40010|4|3990|11|/Images/IMG-SHIRT-RED.jpg", "40020|3|18990|2|", "40030|1|1290|30|" },
                     Rows("SELECT ProductId, COUNT(*), MAX(ProductPrice), MAX(ProductStock), MAX(IFNULL(ProductImageLarge, '')) FROM EcomProducts GROUP BY ProductId ORDER BY ProductId"));
                 Assert.Equal(new[] { "40000.0.ISK|2190", "40000.6.ISK|1990", "40010003.0.ISK|3490" }, Rows("SELECT PriceId, PriceAmount FROM EcomPrices ORDER BY PriceId"));
-                Assert.Equal(new[] { "M1001|5", "P1001|10", "P1002|15", "P1002|15", "P1003|20", "P1004|5" }, Rows("SELECT DiscountExternalId, DiscountPercentage FROM EcomDiscount ORDER BY 1"));
+                // One offer's rows of value 1 from 15 and value 11 from 5 are two discounts.
+                Assert.Equal(new[] { "M1001|5|2", "P1001|10|3", "P1002|15|1", "P1002|15|1", "P1003|20|1", "P1004|5|1", "P1005|1|15", "P1005|11|5" },
+                    Rows("SELECT DiscountExternalId, DiscountPercentage, DiscountProductQuantity FROM EcomDiscount ORDER BY 1, 2"));
                 // A variant's image row and a variant's discount name the variant as its product row does.
                 Assert.Equal(new[] { "40010|COLOURFASHIONRED_SIZEFASHIONM" }, Rows("SELECT ProductId, ProductVariantId FROM EcomDetails JOIN EcomProducts ON ProductId = DetailProductId AND ProductVariantId = DetailVariantId WHERE DetailVariantId <> ''"));
                 Assert.Equal(new[] { "P1004|40010|COLOURFASHIONRED_SIZEFASHIONM" },
                     Rows("SELECT DiscountExternalId, ProductId, ProductVariantId FROM EcomDiscount JOIN EcomProducts ON DiscountProductsAndGroups = '[some][p:' || ProductId || ',' || ProductVariantId || ']' WHERE ProductVariantId <> ''"));
+                // The rate in effect comes after 2000 older ones, in the second batch.
                 Assert.Equal(new[] { "EUR|150", "ISK|1", "USD|138.5" }, Rows("SELECT CurrencyCode, CurrencyRate FROM EcomCurrencies ORDER BY 1"));
                 // The linked images that are not deleted.
                 Assert.Equal(new[] { "IMG-CUP.jpg", "IMG-SHIRT-RED.jpg" }, Directory.GetFiles(site.MapPath("/Files/Images")).Select(Path.GetFileName).OrderBy(f => f));
@@ -103,8 +111,17 @@ namespace SeldaBex.Tests
                 Assert.Contains("<Field Name=\"CustomField_FIT\"", File.ReadAllText(site.MapPath("/Files/System/Repositories/Products/Products.query")));
                 Assert.Equal(new[] { "Material=CustomField_MATERIAL", "Fit=CustomField_FIT" },
                     XElement.Load(site.MapPath("/Files/System/Repositories/Products/Products.facets")).Elements("Facet").Select(f => f.Attribute("Name").Value + "=" + f.Attribute("Field").Value));
-            }, data => data.Root.Element("retail").Element("discount").AddBeforeSelf(XElement.Parse(
-                "<discount offerNo=\"P1004\" type=\"DiscOffer\" description=\"Red M T-shirt: 5% off\" itemId=\"40010\" variantId=\"001\" discountValue=\"5\" minimumQuantity=\"1\" priorityNo=\"5\" />")));
+            }, data =>
+            {
+                var retail = data.Root.Element("retail");
+                retail.Element("discount").AddBeforeSelf(XElement.Parse(
+                    "<discount offerNo=\"P1004\" type=\"DiscOffer\" description=\"Red M T-shirt: 5% off\" itemId=\"40010\" variantId=\"001\" discountValue=\"5\" minimumQuantity=\"1\" priorityNo=\"5\" />"),
+                    XElement.Parse("<discount offerNo=\"P1005\" type=\"Multibuy\" description=\"Coffee by the box\" itemId=\"40030\" variantId=\"\" discountValue=\"1\" minimumQuantity=\"15\" priorityNo=\"6\" />"),
+                    XElement.Parse("<discount offerNo=\"P1005\" type=\"Multibuy\" description=\"Coffee by the box\" itemId=\"40030\" variantId=\"\" discountValue=\"11\" minimumQuantity=\"5\" priorityNo=\"6\" />"));
+                retail.Element("hierarchyNode").AddBeforeSelf(XElement.Parse("<hierarchyNode id=\"GIFT-IDEAS\" description=\"Gift ideas\" parentNode=\"\" />"),
+                    XElement.Parse("<hierarchyNode id=\"GIFT-CARDS\" description=\"Gift cards\" parentNode=\"GIFT-IDEAS\" />"));
+                retail.Element("currencyRate").AddBeforeSelf(Enumerable.Range(0, 2000).Select(i => XElement.Parse("<currencyRate currencyCode=\"EUR\" startingDate=\"2000-01-01\" currencyFactor=\"1\" />")));
+            });
         }
 
         [Fact]
@@ -146,7 +163,7 @@ namespace SeldaBex.Tests
 
                 var groups = Group.GetGroups().Where(g => g.ParentID == 1).ToDictionary(g => g.Name, g => g.ID);
                 Assert.Equal(new[] { $"MO000001|Anna Jonsdottir|10021|2400|Gold|Double points on tea cups, Birthday voucher: 10% off|{groups["CC-GOLD"]},1",
-                    $"MO000002|Bjorn Olafsson|10022|150|Basic||{groups["CC-BASIC"]},1" },
+                    $"MO000002|Bjorn Olafsson|10022|150|Basic||{groups["CC-BASIC"]},1", $"MO000003|Carla Berg|10023|150|||{groups[""]},1" },
                     Rows("SELECT AccessUserExternalId, AccessUserName, AccessUser_CardID, AccessUser_PointsBalance, AccessUser_LSClubLevel, AccessUser_LSPublishedOffers, AccessUserGroups FROM AccessUser ORDER BY 1"));
                 // Each member field once.
                 var fields = CustomField.GetCustomFields("AccessUser").Select(f => f.SystemName).ToList();
@@ -157,6 +174,12 @@ namespace SeldaBex.Tests
                 var copy = new XElement(anna);
                 copy.SetAttributeValue("name", "Anna Copy");
                 anna.AddAfterSelf(copy);
+                // A member whose account has no scheme.
+                var carla = new XElement(data.Root.Element("retail").Elements("contact").Last());
+                foreach (var (name, value) in new[] { ("id", "MO000003"), ("userName", "carla"), ("name", "Carla Berg"), ("email", "carla@example.com"), ("schemeCode", "") })
+                    carla.SetAttributeValue(name, value);
+                carla.Element("cards").SetAttributeValue("id", "10023");
+                data.Root.Element("retail").Elements("contact").Last().AddAfterSelf(carla);
             });
         }
 

@@ -132,6 +132,19 @@ namespace SeldaBex.Tests
         }
 
         [Fact]
+        public void LoginOfAMemberWithoutALocalAccountCreatesIt()
+        {
+            using (var m = new Members())
+            {
+                m.Provider.RestoreSession("bjorn", "Kaffi-99");
+
+                Assert.Equal((true, null), (m.Provider.GetLoginResult().Success, m.Provider.GetLoginResult().ErrorText));
+                var user = User.GetUserBySql("select * from accessuser where accessuserExternalId='MO000002'");
+                Assert.Equal(("bjorn", "bjorn@example.com", "10022", 150d), (user.UserName, user.Email, Field(user, "CardID"), Field(user, "PointsBalance")));
+            }
+        }
+
+        [Fact]
         public void LoginMovesTheUserToTheSchemeGroupAndLeavesGroupsOutsideTheClub()
         {
             using (var m = new Members())

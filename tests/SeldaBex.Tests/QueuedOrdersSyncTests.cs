@@ -115,6 +115,11 @@ namespace SeldaBex.Tests
                 // The failed order stays queued, and the next run takes it and the rest.
                 Assert.False(Run());
                 Assert.Equal(new[] { "first:CO000004", "third:CO000005", "fourth:CO000006" }, Exported());
+
+                // An order without product lines is reported as not exported.
+                Queue("points only", o => o.OrderLines[0].OrderLineType = OrderLineType.PointProduct);
+                Assert.False(Run());
+                Assert.Contains("Order with Id: ORDER5 not exported. Error: No orderlines in response\n", TaskLog(site));
             }
         }
     }

@@ -83,10 +83,10 @@ namespace SeldaBex.Tests
                 // An emptied date field posts its "not set" flag, which turns the bound off.
                 site.NewRequest("BirthDayStart_notSet=True");
                 Assert.Equal(new[] { "anna", "bjorn", "carla" }, Recipients("BirthDayStart=1990-03-02"));
-                // User fields match in any case, custom fields only exactly; a published offer matches as a substring.
+                // User fields match in any case, custom fields only exactly; a published offer matches a whole item of the list.
                 Assert.Equal(new[] { "anna", "bjorn", "carla" }, Recipients("Country=is"));
                 Assert.Empty(Recipients("Gender=female"));
-                Assert.Equal(new[] { "anna" }, Recipients("Gender=Female", "PublishedOffers=A1"));
+                Assert.Equal(new[] { "anna" }, Recipients("Gender=Female", "PublishedOffers=B2"));
             }
         }
     }

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
+using System.Xml.Linq;
 using SeldaBex.LiveIntegrationAddin;
 using SeldaBex.Tests.Host;
 using Xunit;
@@ -27,6 +30,27 @@ namespace SeldaBex.Tests
                 Assert.Equal(new[] { "S0001", "S0002", "S0003" }, options.Keys.Cast<string>().OrderBy(k => k));
                 Assert.Equal("Akureyri Hafnarstraeti", options["S0002"]);
                 Assert.Equal(new[] { "" }, new LiveIntegrationAddIn().GetOptions("Store").Keys.Cast<string>());
+
+                // Over plain http the caller's credentials are not sent, even to a service that asks for them.
+                var url = $"http://127.0.0.1:{LsServicesHost.FreePort()}/";
+                var authorizations = new List<string>();
+                using (var listener = new HttpListener { Prefixes = { url } })
+                {
+                    listener.Start();
+                    Task.Run(() =>
+                    {
+                        while (true)
+                        {
+                            var context = listener.GetContext();
+                            authorizations.Add(context.Request.Headers["Authorization"]);
+                            context.Response.StatusCode = 401;
+                            context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"shop\"");
+                            context.Response.Close();
+                        }
+                    });
+                    Assert.ThrowsAny<Exception>(() => new LiveIntegrationAddIn { WebServiceURI = url + "UCService.svc" }.IsWebServiceConnectionAvailable());
+                }
+                Assert.Equal(new string[] { null }, authorizations);
             }
         }
 
@@ -49,8 +73,10 @@ namespace SeldaBex.Tests
         [Fact]
         public void TemplateLookUpsReadTheMembersOffersPointsOrdersAndTranslations()
         {
+            // More translations than one page of the service's replication holds.
             using (new SiteHost())
-            using (new BackOffice())
+            using (new BackOffice(d => d.Root.Element("retail").Element("translation").AddBeforeSelf(Enumerable.Range(1, 20).Select(i =>
+                new XElement("translation", new XAttribute("key", "Item:X" + i + ":Description"), new XAttribute("languageCode", "IS"), new XAttribute("text", "X" + i))))))
             {
                 var url = Helpers.GetUrl();
                 Assert.Equal(new[] { "Double points on tea cups", "Birthday voucher: 10% off" }, ApiHandler.GetPublishedOffers("10021", null, url).Select(o => o.Description));
@@ -67,6 +93,7 @@ namespace SeldaBex.Tests
                 Assert.Equal(EcommerceService.SalesEntryStatus.Complete, ApiHandler.OrderStatusCheck(url, "CO000002").Status);
                 Assert.Null(ApiHandler.OrderStatusCheck(url, "CO999999"));
                 Assert.Equal("Stuttermabolur", ApiHandler.GetTranslations(BackOffice.Store, url).Single(t => t.Key == "Item:40010:Description").Text);
+                Assert.Equal(23, ApiHandler.GetTranslations(BackOffice.Store, url).Length);
                 Assert.Equal(0.5m, ApiHandler.GetPointRate(url));
                 Assert.Equal(3, ApiHandler.GetImages(url).Images.Length);
                 Assert.Equal(new[] { "40000", "40010", "40010,001", "40040" }, ApiHandler.GetImageLinks(url).ImageLinks.Select(l => l.KeyValue));

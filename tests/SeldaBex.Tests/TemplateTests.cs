@@ -121,7 +121,7 @@ namespace SeldaBex.Tests
         }
 
         [Fact]
-        public void AnonymousVisitorsSeeOnlyUnboundDiscountsAndMembersOnlyTheirOwnOrTheirGroups()
+        public void AnonymousVisitorsSeeOnlyUnboundDiscountsAndMembersAlsoTheirOwnAndTheirGroups()
         {
             using (var site = Site())
             {
@@ -145,7 +145,7 @@ namespace SeldaBex.Tests
 
                 site.NewRequest();
                 User.SetCurrentExtranetUser(member);
-                Assert.Equal(new[] { "anna", "gold" }, Names(RenderProductPage()));
+                Assert.Equal(new[] { "anna", "everyone", "gold" }, Names(RenderProductPage()));
             }
         }
 

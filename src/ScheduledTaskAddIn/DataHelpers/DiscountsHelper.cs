@@ -103,7 +103,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
             {
                 // Rows of one offer are grouped when value, minimum quantity and scheme match.
                 // Each group becomes one discount carrying its own product list.
-                var key = discount.OfferNo + discount.DiscountValue.ToString() + discount.MinimumQuantity.ToString() + discount.LoyaltySchemeCode;
+                var key = discount.OfferNo + "." + discount.DiscountValue.ToString() + "." + discount.MinimumQuantity.ToString() + "." + discount.LoyaltySchemeCode;
                 List<ReplDiscount> list = null;
                 if(res.TryGetValue(key, out list))
                 {
@@ -273,6 +273,11 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                             discountValues.Add("DiscountProductsAndGroups", discountProductsAndGroups);
                             generatedDiscounts.Add(discountValues);
                         }
+                    }
+                    else if (discountValues != null)
+                    {
+                        // The group-less copy was not made, so a later scheme group of the offer may make it.
+                        processesedDiscountedIds.RemoveAt(processesedDiscountedIds.Count - 1);
                     }
                 }
             }

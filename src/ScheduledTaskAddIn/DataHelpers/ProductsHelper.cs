@@ -105,6 +105,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                     field.TemplateName = fieldName;
                     field.TypeId = GetFieldType(lsAttribute.ValueType);
                     field.Save(string.Empty);
+                    fields.Add(field);
 
                     // Type 15 is the option-list type set by GetFieldType for retail value types 5
                     // and 7. Only these fields get options.

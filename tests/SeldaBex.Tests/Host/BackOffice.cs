@@ -23,8 +23,8 @@ namespace SeldaBex.Tests.Host
         public string RetailUrl => Services.RetailUrl;
 
         /// <summary>
-        /// The settings saved at the start: store S0001, loyalty club user group 1 and a caller user name (Mono's client
-        /// needs one). Change and save them again as a test needs.
+        /// The settings saved at the start: store S0001, loyalty club user group 1 and the caller's credentials (sent only
+        /// to an https URL). Change and save them again as a test needs.
         /// </summary>
         public LiveIntegrationAddIn Settings() => new LiveIntegrationAddIn
         {
