@@ -29,14 +29,14 @@ namespace SeldaBex
             HttpContext.Current.Items["processed"] = true;
             var loop = $"Ecom:IntegrationCustomerCenter.{callType}";
 
+            SalesEntry salesEntry = ApiHandler.GetOrder(itemID, Helpers.GetUrl());
+
             // Only an order of the user's own card is shown.
             var cardId = (string)user.CustomFieldValues?.FirstOrDefault(x => x.CustomField.Name == "CardID")?.Value;
-            if (string.IsNullOrEmpty(cardId) || !ApiHandler.GetOrderHistory(cardId, Helpers.GetUrl()).Any(x => x.Id == itemID))
+            if (string.IsNullOrEmpty(cardId) || salesEntry?.CardId != cardId)
             {
                 return template;
             }
-
-            SalesEntry salesEntry = ApiHandler.GetOrder(itemID, Helpers.GetUrl());
 
             template.SetTag("ClickAndCollectOrder", salesEntry.ClickAndCollectOrder);
             template.SetTag("Store", salesEntry.StoreId);

@@ -654,6 +654,9 @@ namespace SeldaBex.EcommerceService {
         public string Id { get; set; }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
+        public string CardId { get; set; }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
         public SalesEntryStatus Status { get; set; }
         
         [System.Runtime.Serialization.DataMemberAttribute()]

@@ -298,6 +298,7 @@ namespace LsServices
             var entry = new SalesEntry
             {
                 Id = "CO" + (Retail.Elements("salesEntry").Count() + 1).ToString("D6"),
+                CardId = request.CardId,
                 Status = SalesEntryStatus.Created,
                 DocumentRegTime = DateTime.Now,
                 StoreId = request.StoreId,
@@ -325,9 +326,7 @@ namespace LsServices
                 Payments = payments.Select(p => new SalesEntryPayment { TenderType = p.TenderType, CardNo = p.CardNumber, CurrencyCode = p.CurrencyCode, CurrencyFactor = p.CurrencyFactor, Amount = p.Amount }).ToArray(),
             };
             entry.ShipToPhoneNumber = entry.ShipToAddress.PhoneNumber;
-            var record = ServiceData.Write(entry, "salesEntry");
-            record.SetAttributeValue("cardId", request.CardId);
-            Retail.Add(record);
+            Retail.Add(ServiceData.Write(entry, "salesEntry"));
             return entry;
         });
 
