@@ -77,7 +77,7 @@ namespace SeldaBex
         {
 
             var client = Config.GetClient(serviceUrl);
-            var ls_response = (Order) null;
+            Order lsOrder = null;
                  
             var offer = new OneList();
             var dictmerge = new Dictionary<string, Dynamicweb.Ecommerce.Orders.OrderLine>();
@@ -107,7 +107,7 @@ namespace SeldaBex
             // number and is filled below by index j.
             offer.Items = new OneListItem[dictmerge.Count];
             
-            var cardid = (string)null;
+            string cardid = null;
 
             // The loyalty card comes from the user's custom field named "CardID". With no user, no
             // such field, or an empty value, CardId is sent as null.
@@ -164,8 +164,8 @@ namespace SeldaBex
             error = null;
             try
             {
-                ls_response = client.OneListCalculate(offer);
-                Logger.Instance.Log(ErrorLevel.DebugInfo, "Response Order: " + Helpers.SerializeObject(ls_response));
+                lsOrder = client.OneListCalculate(offer);
+                Logger.Instance.Log(ErrorLevel.DebugInfo, "Response Order: " + Helpers.SerializeObject(lsOrder));
             }
             catch(Exception e)
             {
@@ -174,7 +174,7 @@ namespace SeldaBex
                 // The message is already logged above; the exception goes on with its stack trace.
                 throw;
             }
-            return ls_response;
+            return lsOrder;
         }
 
         public static List<ReplAttribute> GetAttributes(string shopId, string serviceUrl, int batchSize = 2000)
@@ -447,14 +447,13 @@ namespace SeldaBex
 
             var request = GetReplRequest(shopId, true, lastKey, string.Empty);
             request.BatchSize = batchSize;
-            var lk = lastKey;
-            var mk = string.Empty;
+            var maxKey = string.Empty;
             while (true){
-                request.LastKey = lk;
-                request.MaxKey = mk;
+                request.LastKey = lastKey;
+                request.MaxKey = maxKey;
                 var imageResponse = client.ReplEcommImages(request);
-                lk = imageResponse.LastKey;
-                mk = imageResponse.MaxKey;
+                lastKey = imageResponse.LastKey;
+                maxKey = imageResponse.MaxKey;
                 result.AddRange(imageResponse.Images);
                 if (imageResponse.RecordsRemaining <= 0)
                 {
@@ -542,9 +541,7 @@ namespace SeldaBex
         {
             var result = new Dictionary<string, decimal>();
             UCServiceClient client = Config.GetClient(serviceUrl);
-            InventoryResponse[] items = null;
-            
-            items = client.ItemsInStockGet(shopId, itemId, variantId, Int32.MaxValue);
+            InventoryResponse[] items = client.ItemsInStockGet(shopId, itemId, variantId, Int32.MaxValue);
             
             foreach (InventoryResponse item in items)
             {
@@ -660,16 +657,14 @@ namespace SeldaBex
         public static SalesEntry[] GetOrderHistory(string cardId, string serviceUrl)
         {
             var client = Config.GetClient(serviceUrl);
-            SalesEntry[] result = null;
-            result = client.SalesEntriesGetByCardId(cardId, Int32.MaxValue);
+            SalesEntry[] result = client.SalesEntriesGetByCardId(cardId, Int32.MaxValue);
             return result;
         }
 
         public static PublishedOffer[] GetPublishedOffers(string cardId, string ItemId, string serviceUrl)
         {
             var client = Config.GetClient(serviceUrl);
-            PublishedOffer[] result = null;
-            result = client.PublishedOffersGetByCardId(cardId, ItemId); 
+            PublishedOffer[] result = client.PublishedOffersGetByCardId(cardId, ItemId); 
             return result;
         }
 
@@ -699,7 +694,6 @@ namespace SeldaBex
 
         public static ProactiveDiscount[] GetProactiveDiscounts(string shopId, string serviceUrl, string[] ProductIds, string LoyaltyScheme)
         {
-            var result = new List<ProactiveDiscount>();
             var client = Config.GetClient(serviceUrl);
 
             return client.DiscountsGet(shopId, ProductIds, LoyaltyScheme);
@@ -919,10 +913,10 @@ namespace SeldaBex
             contact.Gender = userInfo.Gender;
         }
 
-        public static string RequestPasswordreset(string EmailAddress, string serviceUrl)
+        public static string RequestPasswordreset(string userNameOrEmail, string serviceUrl)
         {
             var client = Config.GetClient(serviceUrl);
-            return client.ForgotPassword(EmailAddress);
+            return client.ForgotPassword(userNameOrEmail);
         }
 
         public static bool ResetPassword(string token, string username, string newPassword, string serviceUrl)
@@ -1049,8 +1043,7 @@ namespace SeldaBex
             using (var port = GetActivityClient(LsActivityUrl, username, password, domain))
             {
                 var errorString = string.Empty;
-                var sRespGetAvailability = new ActivityAvailabilityResponse();
-                var sResponse = new ActivityAvailabilityResponse();
+                                var sResponse = new ActivityAvailabilityResponse();
 
                 // The error string returned by the service is not checked. The result is null when
                 // the service returns no availability.
@@ -1083,8 +1076,7 @@ namespace SeldaBex
                 using (var port = GetActivityClient(LsActivityUrl, username, password, domain))
                 {
                     var errorString = string.Empty;
-                    var sRespGetAvailability = new ActivityAvailabilityResponse();
-                    var sResponse = new ActivityAvailabilityResponse();
+                                        var sResponse = new ActivityAvailabilityResponse();
 
                     port.GetAvailability(locationNo, productNo, activityDate, clientNo, optionalResource, ref errorString, ref sResponse);
                     if(sResponse.AvailabilityWork != null)
@@ -1110,13 +1102,9 @@ namespace SeldaBex
             res.errorString = "";
             res.Currency = "";
             res.bookingRef = "";
-            res.bookingRef = "";
 
             using (var port = GetActivityClient(LsActivityUrl, username, password, domain))
             {
-                var sRespGetAvailability = new ActivityAvailabilityResponse();
-                var sResponse = new ActivityAvailabilityResponse();
-
                 port.ConfirmActivity(locationNo, productNo, activityDate, activityTime, clientNo, optionalResource, optionalComment, setQuantity, setNoOfPeople, paid, ref res.activityNo, ref res.errorString, ref res.UnitPrice, ref res.LineDiscount, ref res.TotalAmount, ref res.Currency, ref res.bookingRef);
             }
             return res;
@@ -1127,8 +1115,6 @@ namespace SeldaBex
             using (var port = GetActivityClient(LsActivityUrl, username, password, domain))
             {
                 var sRespUploadBookings = new ActivityUploadReservations();
-                var sRespGetAvailability = new ActivityAvailabilityResponse();
-                var sResponse = new ActivityAvailabilityResponse();
 
                 port.UploadClientBookings(clientNo, ref sRespUploadBookings);
                 var uploadedReservations = sRespUploadBookings.Activities;

@@ -26,7 +26,7 @@ namespace SeldaBex
             binding.Security.Transport.ClientCredentialType = https ? HttpClientCredentialType.Basic : HttpClientCredentialType.None;
             binding.Security.Mode = https ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None;
 
-            binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxReceivedMessageSize = Int32.MaxValue;
             binding.MaxBufferSize = Int32.MaxValue;
             binding.SendTimeout = TimeSpan.FromMinutes(30.0);
             binding.OpenTimeout = TimeSpan.FromMinutes(30.0);

@@ -133,44 +133,44 @@ namespace SeldaBex
 
         public static string GetServiceClientUserName()
         {
-            string store = (string)Dynamicweb.Context.Current?.Application?["MelriVikServiceClientUserName"];
-            if (string.IsNullOrEmpty(store))
+            string userName = (string)Dynamicweb.Context.Current?.Application?["MelriVikServiceClientUserName"];
+            if (string.IsNullOrEmpty(userName))
             {
-                store = GetConfigValue("MelriVik", "MelriVikServiceClientUserName");
+                userName = GetConfigValue("MelriVik", "MelriVikServiceClientUserName");
                 if (Dynamicweb.Context.Current?.Application != null)
                 {
-                    Dynamicweb.Context.Current.Application["MelriVikServiceClientUserName"] = store;
+                    Dynamicweb.Context.Current.Application["MelriVikServiceClientUserName"] = userName;
                 }
             }
-            return store;
+            return userName;
         }
 
         public static string GetServiceClientPassword()
         {
-            string store = (string)Dynamicweb.Context.Current?.Application?["MelriVikServiceClientPassword"];
-            if (string.IsNullOrEmpty(store))
+            string password = (string)Dynamicweb.Context.Current?.Application?["MelriVikServiceClientPassword"];
+            if (string.IsNullOrEmpty(password))
             {
-                store = GetConfigValue("MelriVik", "MelriVikServiceClientPassword");
+                password = GetConfigValue("MelriVik", "MelriVikServiceClientPassword");
                 if (Dynamicweb.Context.Current?.Application != null)
                 {
-                    Dynamicweb.Context.Current.Application["MelriVikServiceClientPassword"] = store;
+                    Dynamicweb.Context.Current.Application["MelriVikServiceClientPassword"] = password;
                 }
             }
-            return store;
+            return password;
         }
 
         public static string GetDestinationShop()
         {
-            string store = (string)Dynamicweb.Context.Current?.Application?["MelriVikDestinationShop"];
-            if (string.IsNullOrEmpty(store))
+            string destinationShop = (string)Dynamicweb.Context.Current?.Application?["MelriVikDestinationShop"];
+            if (string.IsNullOrEmpty(destinationShop))
             {
-                store = GetConfigValue("MelriVik", "MelriVikDestinationShop");
+                destinationShop = GetConfigValue("MelriVik", "MelriVikDestinationShop");
                 if (Dynamicweb.Context.Current?.Application != null)
                 {
-                    Dynamicweb.Context.Current.Application["MelriVikDestinationShop"] = store;
+                    Dynamicweb.Context.Current.Application["MelriVikDestinationShop"] = destinationShop;
                 }
             }
-            return store;
+            return destinationShop;
         }
         /// <summary>
         /// Resets the settings, this is needed when changing the MelriVikWebShopStore or MelriVikDestinationShop
@@ -356,16 +356,16 @@ namespace SeldaBex
             return cancelReservation;
         }
 
-        public static string GetRecoveryToken(string UsernameOrPassword)
+        public static string GetRecoveryToken(string userNameOrEmail)
         {
             string token = "";
             try
             {
-                token = ApiHandler.RequestPasswordreset(UsernameOrPassword, GetUrl());
+                token = ApiHandler.RequestPasswordreset(userNameOrEmail, GetUrl());
             }
             catch (Exception ex)
             {
-                Logger.Instance.Log(ErrorLevel.ResponseError, "no password recovery token generated for user \"" + UsernameOrPassword + "\". Error: " + ex.Message);
+                Logger.Instance.Log(ErrorLevel.ResponseError, "no password recovery token generated for user \"" + userNameOrEmail + "\". Error: " + ex.Message);
             }
             return token;
         }

@@ -313,20 +313,20 @@ namespace SeldaBex
             }
             else
             {
-                bool addPayment = false;
+                bool isDefaultAddInPayment = false;
                 if (!string.IsNullOrEmpty(ecomOrder.PaymentMethodId))
                 {
                     PaymentService ps = new PaymentService();
                     Payment payment = ps.GetPayment(ecomOrder.PaymentMethodId, ecomOrder.LanguageId);
                     if (payment != null && payment.PaymentAddInType == PaymentAddInTypes.Default)
                     {
-                        addPayment = true;
+                        isDefaultAddInPayment = true;
                     }
                 }
 
                 // A Default add-in payment means no payment entry is sent; otherwise one cash
                 // payment for the full total is added.
-                if (!addPayment)
+                if (!isDefaultAddInPayment)
                 {
                     lsOrder.OrderPayments = new EcommerceService.OrderPayment[1];
                     captureOrderPayment = GetOrderPayment(currencyCode, (decimal)ecomOrder.CurrencyRate, lsOrder.TotalAmount, ecomOrder.Date);
@@ -363,10 +363,9 @@ namespace SeldaBex
         {
             var payment = EcomServices.Payments.GetPayment(ecomOrder.PaymentMethodId, ecomOrder.LanguageId);
 
-            if (payment != null && payment.CaptureObject != null && payment.CaptureObject != null)
+            if (payment != null && payment.CaptureObject != null)
             {
-                IRemoteCapture remoteCapture;
-                remoteCapture = payment.CaptureObject;
+                IRemoteCapture remoteCapture = payment.CaptureObject;
 
                 if (remoteCapture != null)
                 {

@@ -29,16 +29,16 @@ namespace SeldaBex.Extensions
         {
             try
             {
-                string a = Regex.Replace(strIn, @"[^A-Za-z_0-9]+", "_");
-                while (a.EndsWith("_"))
+                string cleaned = Regex.Replace(strIn, @"[^A-Za-z_0-9]+", "_");
+                while (cleaned.EndsWith("_"))
                 {
-                    a = a.Substring(0, a.Length - 1);
+                    cleaned = cleaned.Substring(0, cleaned.Length - 1);
                 }
-                while (a.StartsWith("_"))
+                while (cleaned.StartsWith("_"))
                 {
-                    a = a.Substring(1);
+                    cleaned = cleaned.Substring(1);
                 }
-                return a;
+                return cleaned;
             }
             catch (Exception)
             {
