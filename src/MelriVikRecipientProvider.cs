@@ -170,39 +170,39 @@ namespace SeldaBex
         /// </summary>
         public Hashtable GetOptions(string dropdownName)
         {
-            Hashtable gendersTable = new Hashtable();
+            Hashtable options = new Hashtable();
             switch (dropdownName)
             {
                 case "Gender":
-                    gendersTable = GetExistingOptions("AccessUser_LSGender");
+                    options = GetExistingOptions("AccessUser_LSGender");
                     break;
                 case "MaritalStatus":
-                    gendersTable = GetExistingOptions("AccessUser_LSMaritalStatus");
+                    options = GetExistingOptions("AccessUser_LSMaritalStatus");
                     break;
                 case "ZipCode":
-                    gendersTable = GetExistingOptions("AccessUserZip");
+                    options = GetExistingOptions("AccessUserZip");
                     break;
                 case "StateOrRegion":
-                    gendersTable = GetExistingOptions("AccessUserState");
+                    options = GetExistingOptions("AccessUserState");
                     break;
                 case "Country":
-                    gendersTable = GetExistingOptions("AccessUserCountry");
+                    options = GetExistingOptions("AccessUserCountry");
                     break;
                 case "Club":
-                    gendersTable = GetExistingOptions("AccessUser_LSClub");
+                    options = GetExistingOptions("AccessUser_LSClub");
                     break;
                 case "ClubLevel":
-                    gendersTable = GetExistingOptions("AccessUser_LSClubLevel");
+                    options = GetExistingOptions("AccessUser_LSClubLevel");
                     break;
                 case "ClubNextLevel":
-                    gendersTable = GetExistingOptions("AccessUser_LSClubNextLevel");
+                    options = GetExistingOptions("AccessUser_LSClubNextLevel");
                     break;
                 case "PublishedOffers":
-                    gendersTable = GetExistingOptions("AccessUser_LSPublishedOffers", true);
+                    options = GetExistingOptions("AccessUser_LSPublishedOffers", true);
                     break;
             }
 
-            return gendersTable;
+            return options;
         }
 
         private Hashtable GetExistingOptions(string columnName, bool isMultiString = false)

@@ -116,8 +116,8 @@ namespace SeldaBex.Controllers
         }
         private void RegisterRoutes(System.Web.Http.HttpConfiguration config)
         {
-            config.Routes.MapHttpRoute("LS Payments API", "dwapi/lspayments/{action}", new { controller = "LsPaymentController".Substring(0, "LsPaymentController".Length - "Controller".Length), action = RouteParameter.Optional });
-            config.Routes.MapHttpRoute("Cart validation API", "dwapi/cartvalidation/{action}", new { controller = "CartController".Substring(0, "CartController".Length - "Controller".Length), action = RouteParameter.Optional });
+            config.Routes.MapHttpRoute("LS Payments API", "dwapi/lspayments/{action}", new { controller = nameof(LsPaymentController).Substring(0, nameof(LsPaymentController).Length - "Controller".Length), action = RouteParameter.Optional });
+            config.Routes.MapHttpRoute("Cart validation API", "dwapi/cartvalidation/{action}", new { controller = nameof(CartController).Substring(0, nameof(CartController).Length - "Controller".Length), action = RouteParameter.Optional });
         }
     }
 

@@ -22,8 +22,8 @@ namespace SeldaBex.NotificationSubscribers
                     if (!string.IsNullOrEmpty(shop))
                     {
                         Helpers.SetOrderFieldValue(notificationArgs.Order, "ClickAndCollectStore", shop);
-                        OrderService order_service = new OrderService();
-                        order_service.Save(notificationArgs.Order);
+                        OrderService orderService = new OrderService();
+                        orderService.Save(notificationArgs.Order);
                     }
                 }
                 else

@@ -45,23 +45,23 @@ namespace SeldaBex.NotificationSubscribers
 
             if (!string.IsNullOrEmpty(sUrl))
             {
-                User CurrentUser = ((UserNotificationArgs)args).Subject;
+                User user = ((UserNotificationArgs)args).Subject;
 
                 if (Dynamicweb.Environment.ExecutingContext.IsFrontEnd())
                 {
                     // An account that a login creates for its member is not a new contact.
-                    if (CurrentUser.IsNew && !Converter.ToBoolean(HttpContext.Current.Items["LoginInProgress"]))
+                    if (user.IsNew && !Converter.ToBoolean(HttpContext.Current.Items["LoginInProgress"]))
                     {
-                        MemberContact member = ApiHandler.CreateContact(CurrentUser, sUrl);
+                        MemberContact member = ApiHandler.CreateContact(user, sUrl);
 
                         if (member == null)
                         {
                             throw new Exception("unable to create user");
                         }
 
-                        CurrentUser.ExternalID = member.Id;
-                        CurrentUser.CustomFieldValues.FirstOrDefault(x => x.CustomField.Name == "CardID").Value = (member.Cards.Length > 0) ? member.Cards[0].Id : string.Empty;
-                        CurrentUser.Password = "";
+                        user.ExternalID = member.Id;
+                        user.CustomFieldValues.FirstOrDefault(x => x.CustomField.Name == "CardID").Value = (member.Cards.Length > 0) ? member.Cards[0].Id : string.Empty;
+                        user.Password = "";
                     }
                     else
                     {
@@ -71,15 +71,15 @@ namespace SeldaBex.NotificationSubscribers
 
                             if (member != null)
                             {
-                                member = ApiHandler.UpdateContact(member, CurrentUser, sUrl);
+                                member = ApiHandler.UpdateContact(member, user, sUrl);
                                 SeldaBex.DTO.UserInfo.CurrentMemberContact = member;
 
                                 if (member != null)
                                 {
-                                    CurrentUser.ExternalID = member.Id;
-                                    CurrentUser.CustomFieldValues.FirstOrDefault(x => x.CustomField.Name == "CardID").Value = (member.Cards.Length > 0) ? member.Cards[0].Id : string.Empty;
+                                    user.ExternalID = member.Id;
+                                    user.CustomFieldValues.FirstOrDefault(x => x.CustomField.Name == "CardID").Value = (member.Cards.Length > 0) ? member.Cards[0].Id : string.Empty;
                                 }
-                                CurrentUser.Password = "";
+                                user.Password = "";
                             }
                         }
                         else
@@ -183,11 +183,11 @@ namespace SeldaBex.NotificationSubscribers
                 var Args = (Dynamicweb.Ecommerce.Notifications.Ecommerce.Cart.CheckoutDoneOrderIsCompleteArgs)args;
                 Logger.Instance.Log(ErrorLevel.DebugInfo, "CheckoutDone: " + Args.Order.Id);
 
-                string integrationOrderId = "";
+                string exportError = "";
 
                 try
                 {
-                    bool processOrderState = OrderHandler.ExportLSOrder(Args.Order, out integrationOrderId, Helpers.CurrentShop, sUrl);
+                    bool processOrderState = OrderHandler.ExportLSOrder(Args.Order, out exportError, Helpers.CurrentShop, sUrl);
 
                     // to be able to update order
                     Dynamicweb.Ecommerce.Services.Orders.Save(Args.Order);

@@ -202,9 +202,9 @@ namespace SeldaBex.Setup
                 langId = Languages.GetDefaultLanguageId();
             }
             var shippings = Shippings.GetShippings(langId);
-            DleteShipping(shippings, "Ship from web shop");
-            DleteShipping(shippings, "Ship from local store");
-            DleteShipping(shippings, "Collect at local store");
+            DeleteShipping(shippings, "Ship from web shop");
+            DeleteShipping(shippings, "Ship from local store");
+            DeleteShipping(shippings, "Collect at local store");
         }
         /// <summary>
         /// Create shipping
@@ -238,7 +238,7 @@ namespace SeldaBex.Setup
         /// <summary>
         /// Delete shipping
         /// </summary>
-        private void DleteShipping(IEnumerable<Shipping> shippings, string name)
+        private void DeleteShipping(IEnumerable<Shipping> shippings, string name)
         {
             Shipping shipping = shippings.FirstOrDefault(s => s.Name == name);
             if (shipping != null)

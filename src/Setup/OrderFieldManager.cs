@@ -60,8 +60,8 @@ namespace SeldaBex.Setup
         private void CreateOrderField(string systemName, string name, int typeId = 1)
         {
             // Skips a field whose system name already exists. Its name and type are not changed.
-            var orderField = OrderField.GetOrderFields().Any(of => of.SystemName == systemName);
-            if (!orderField)
+            var fieldExists = OrderField.GetOrderFields().Any(of => of.SystemName == systemName);
+            if (!fieldExists)
             {
                 OrderField orderFieldCustom = new OrderField();
                 orderFieldCustom.Name = name;

@@ -370,12 +370,12 @@ namespace SeldaBex.Setup
         /// </summary>
         private Dynamicweb.Forms.Form CreateForm(string name)
         {
-            var changePasswordForm = new Dynamicweb.Forms.Form();
+            var form = new Dynamicweb.Forms.Form();
 
-            changePasswordForm.Name = name;
-            changePasswordForm.Save();
-            StoreCreatedForm(changePasswordForm);
-            return changePasswordForm;
+            form.Name = name;
+            form.Save();
+            StoreCreatedForm(form);
+            return form;
         }
 
         private void CreateFormField(int formId, string name, string type, bool required, int sort, bool active, string systemName, string placeHolder, string title, string cssClass = null)
@@ -486,14 +486,14 @@ namespace SeldaBex.Setup
             // Form IDs come from a separate key because forms are not pages. They need GetFormById
             // and Delete instead of PageService.
             pages = createdPagesString.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (var pageId in pages)
+            foreach (var formId in pages)
             {
-                var pageForm = Dynamicweb.Forms.Form.GetFormById(Converter.ToInt32(pageId));
+                var form = Dynamicweb.Forms.Form.GetFormById(Converter.ToInt32(formId));
                 // A form that was already removed by other means returns null and is skipped, so
                 // the stored list can be out of date without breaking cleanup.
-                if (pageForm != null)
+                if (form != null)
                 {
-                    pageForm.Delete();
+                    form.Delete();
                 }
             }
             SystemConfiguration.Instance.SetValue(SetupCreatedFormsGS, string.Empty);
