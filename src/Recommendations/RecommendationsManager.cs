@@ -41,14 +41,11 @@ namespace SeldaBex.Recommendations
                 // Any other type value combines all three kinds.
                 default:
 
-                    AbandonedCartsRecommendations abandoned1 = new AbandonedCartsRecommendations();
-                    recommendationsToSave.AddRange(abandoned1.GetRecommendations(allStores ? null : store, days));
+                    recommendationsToSave.AddRange(new AbandonedCartsRecommendations().GetRecommendations(allStores ? null : store, days));
 
-                    MostPopularProductGroupRecommendations mostPopular1 = new MostPopularProductGroupRecommendations();
-                    recommendationsToSave.AddRange(mostPopular1.GetRecommendations(days));
+                    recommendationsToSave.AddRange(new MostPopularProductGroupRecommendations().GetRecommendations(days));
 
-                    EmailMarketingRecommendations email1 = new EmailMarketingRecommendations();
-                    recommendationsToSave.AddRange(email1.GetRecommendations(days));
+                    recommendationsToSave.AddRange(new EmailMarketingRecommendations().GetRecommendations(days));
                     break;
             }
 

@@ -43,7 +43,7 @@ namespace SeldaBex.ScheduledTaskAddIn
 
         private string dataLogFileFullPath = "";
 
-        private List<Dictionary<string, object>> ActivityTypes = new List<Dictionary<string, object>>();
+        private List<Dictionary<string, object>> activityTypeRows = new List<Dictionary<string, object>>();
 
         public LsActivityImportDataAddIn()
         {
@@ -74,11 +74,9 @@ namespace SeldaBex.ScheduledTaskAddIn
 
 
 
-                Job activityTypesJob = null;
-
                 // The job definition is loaded from Integration/jobs/<selected name>.xml under the
                 // files folder.
-                activityTypesJob = new Job(Context.Current.Server.MapPath("/Files/" + Dynamicweb.Content.Files.FilesAndFolders.GetFilesFolderName() + @"/Integration/jobs/") + ActivityTypeImportActivity + ".xml", Path.GetFileName(dataLogFileFullPath));
+                Job activityTypesJob = new Job(Context.Current.Server.MapPath("/Files/" + Dynamicweb.Content.Files.FilesAndFolders.GetFilesFolderName() + @"/Integration/jobs/") + ActivityTypeImportActivity + ".xml", Path.GetFileName(dataLogFileFullPath));
 
                 // An exact type match is required, so a subclass of XmlProvider is rejected too.
                 // Both early returns fail the task: the finally block mails and logs the failure.
@@ -89,32 +87,32 @@ namespace SeldaBex.ScheduledTaskAddIn
                     return false;
                 }
 
-                var xmlProvider = ((XmlProvider)activityTypesJob.Source);
+                var xmlProvider = (XmlProvider)activityTypesJob.Source;
 
-                StringWriter s = new StringWriter();
-                XmlWriter xmlSrc = new XmlTextWriter(s);
+                StringWriter xmlSw = new StringWriter();
+                XmlWriter xmlSrc = new XmlTextWriter(xmlSw);
                 // The fetched types are written as a <tables> document and then fed to the job as
                 // its source data.
                 xmlSrc.WriteStartElement("tables");
 
                 ActivityTypes[] lsActivityTypes = SeldaBex.ApiHandler.GetActivityTypes(WebServiceURI, LsActivityUsername, LsActivityPassword, LsActicityDomain);
  
-                foreach (var t in lsActivityTypes)
+                foreach (var activityType in lsActivityTypes)
                 {
-                    var at = new Dictionary<string, object>();
-                    at.Add("ActivityCode", t.ActivityCode);
-                    at.Add("ActivityDescription", t.Description);
-                    // ActivityTypes is an instance field and is never cleared, so rows from
+                    var row = new Dictionary<string, object>();
+                    row.Add("ActivityCode", activityType.ActivityCode);
+                    row.Add("ActivityDescription", activityType.Description);
+                    // activityTypeRows is an instance field and is never cleared, so rows from
                     // earlier runs on the same instance would be written again.
-                    ActivityTypes.Add(at);
+                    activityTypeRows.Add(row);
                 }
 
-                Helpers.WrapInXml("ActivityTypes", ActivityTypes, xmlSrc);
+                Helpers.WrapInXml("ActivityTypes", activityTypeRows, xmlSrc);
 
                 xmlSrc.WriteEndElement();
 
                 // The source file must be written before the job runs, because the job reads it.
-                xmlProvider.WriteToSourceFile(s.ToString());
+                xmlProvider.WriteToSourceFile(xmlSw.ToString());
                 try
                 {
                     Logger.Log("Importing Ecommerce items - see logfile: " + logFileName);

@@ -182,7 +182,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                         return success;
                     }
 
-                    XmlProvider XmlDestination = (XmlProvider)userImportJob.Source;
+                    XmlProvider xmlSource = (XmlProvider)userImportJob.Source;
                     StringWriter userXmlSw = new StringWriter();
                     XmlWriter usersXml = new XmlTextWriter(userXmlSw);
                     usersXml.WriteStartElement("tables");
@@ -193,7 +193,7 @@ namespace SeldaBex.ScheduledTaskAddIn
 
                     // The source file is overwritten before the job runs. The configured activity
                     // always imports this run's data.
-                    XmlDestination.WriteToSourceFile(userXmlSw.ToString());
+                    xmlSource.WriteToSourceFile(userXmlSw.ToString());
                     success = userImportJob.Run();
                     Logger.Log("User import complete");
                 }
@@ -230,16 +230,16 @@ namespace SeldaBex.ScheduledTaskAddIn
                         return success;
                     }
 
-                    XmlProvider XmlDestination = (XmlProvider)storeImportJob.Source;
-                    StringWriter userXmlSw = new StringWriter();
-                    XmlWriter usersXml = new XmlTextWriter(userXmlSw);
-                    usersXml.WriteStartElement("tables");
+                    XmlProvider xmlSource = (XmlProvider)storeImportJob.Source;
+                    StringWriter storeXmlSw = new StringWriter();
+                    XmlWriter storesXml = new XmlTextWriter(storeXmlSw);
+                    storesXml.WriteStartElement("tables");
 
-                    SaveStores(usersXml);
+                    SaveStores(storesXml);
 
-                    usersXml.WriteEndElement();
+                    storesXml.WriteEndElement();
 
-                    XmlDestination.WriteToSourceFile(userXmlSw.ToString());
+                    xmlSource.WriteToSourceFile(storeXmlSw.ToString());
                     success = storeImportJob.Run();
                     Logger.Log("Store import complete");
                 }
@@ -289,7 +289,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                         return success;
                     }
 
-                    XmlProvider XmlDestination = (XmlProvider)ecomImportJob.Source;
+                    XmlProvider xmlSource = (XmlProvider)ecomImportJob.Source;
                     StringWriter xmlSw = new StringWriter();
                     XmlWriter xmlToImport = new XmlTextWriter(xmlSw);
                     xmlToImport.WriteStartElement("tables");
@@ -319,7 +319,7 @@ namespace SeldaBex.ScheduledTaskAddIn
 
                     xmlToImport.WriteEndElement();
 
-                    XmlDestination.WriteToSourceFile(xmlSw.ToString());
+                    xmlSource.WriteToSourceFile(xmlSw.ToString());
                     success = ecomImportJob.Run();
                     Logger.Log("Ecommerce import complete");
                 }
@@ -462,9 +462,9 @@ namespace SeldaBex.ScheduledTaskAddIn
             {
                 // Discounts get the item id list only when products are imported too. Otherwise an
                 // empty list is passed.
-                var items2 = ImportProducts ? items.Select(i => i.Id).Distinct().ToList() : new List<string>();
-                var discounts = new SeldaBex.ScheduledTaskAddIn.DataHelpers.DiscountsHelper();
-                discounts.AddDiscounts(xml, Store, WebServiceURI, Language, items2, DestinationShop, itemVariantReferences);
+                var itemIds = ImportProducts ? items.Select(i => i.Id).Distinct().ToList() : new List<string>();
+                var discountsHelper = new SeldaBex.ScheduledTaskAddIn.DataHelpers.DiscountsHelper();
+                discountsHelper.AddDiscounts(xml, Store, WebServiceURI, Language, itemIds, DestinationShop, itemVariantReferences);
             }
         }
 
@@ -582,14 +582,14 @@ namespace SeldaBex.ScheduledTaskAddIn
 
             foreach (var pair in replExtendedVariants)
             {
-                foreach (var referance in pair.Value)
+                foreach (var optionValue in pair.Value)
                 {
                     try
                     {
                         var ecomVariantsOptionsRow = new Dictionary<string, object>();
-                        ecomVariantsOptionsRow.Add("VariantOptionName", referance);
+                        ecomVariantsOptionsRow.Add("VariantOptionName", optionValue);
                         ecomVariantsOptionsRow.Add("VariantOptionGroupId", pair.Key.CleanInput());
-                        ecomVariantsOptionsRow.Add("VariantOptionId", (pair.Key + referance).CleanInput());
+                        ecomVariantsOptionsRow.Add("VariantOptionId", (pair.Key + optionValue).CleanInput());
                         ecomVariantsOptionsRow.Add("VariantOptionLanguageId", Language);
                         ecomVariantsOptions.Add(ecomVariantsOptionsRow);
                     }
@@ -796,7 +796,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                                 // registration dims "RED","M" gives "COLORRED.SIZEM".
                                 foreach (var dim in itemVariantMappings[item.Id].OrderBy(key => key.Key))
                                 {
-                                    if (!(newDim == string.Empty))
+                                    if (newDim != string.Empty)
                                     {
                                         newDim += ".";
                                     }
@@ -1036,9 +1036,9 @@ namespace SeldaBex.ScheduledTaskAddIn
 
         private void SaveGroups(XmlWriter xml)
         {
-            var groupProductRelations = new List<Dictionary<string, object>>();
-            var leafGroups = new List<Dictionary<string, object>>();
-            var ecomGroupRelations = new List<Dictionary<string, object>>();
+            var groupRelations = new List<Dictionary<string, object>>();
+            var groups = new List<Dictionary<string, object>>();
+            var shopGroupRelations = new List<Dictionary<string, object>>();
 
             List<ReplHierarchy> hierarchies;
             try
@@ -1051,21 +1051,21 @@ namespace SeldaBex.ScheduledTaskAddIn
                 throw new Exception("API call to get Hierarchy failed", ex);
             }
 
-            foreach (var hierarchie in hierarchies)
+            foreach (var hierarchy in hierarchies)
             {
                 try
                 {
                     var rowNode = new Dictionary<string, object>();
-                    rowNode.Add("GroupID", hierarchie.Id.CleanInput());
+                    rowNode.Add("GroupID", hierarchy.Id.CleanInput());
                     rowNode.Add("GroupLanguageID", Language);
-                    rowNode.Add("GroupName", hierarchie.Description);
-                    rowNode.Add("GroupNumber", hierarchie.Id);
-                    leafGroups.Add(rowNode);
+                    rowNode.Add("GroupName", hierarchy.Description);
+                    rowNode.Add("GroupNumber", hierarchy.Id);
+                    groups.Add(rowNode);
                 }
                 catch (Exception ex)
                 {
                     Logger.Log(ex.Message);
-                    Logger.Log("Failed group Information: GroupId- " + hierarchie.Id + "GroupName - " + hierarchie.Description);
+                    Logger.Log("Failed group Information: GroupId- " + hierarchy.Id + "GroupName - " + hierarchy.Description);
                     if (HaltOnError)
                     {
                         throw;
@@ -1085,21 +1085,21 @@ namespace SeldaBex.ScheduledTaskAddIn
                 throw new Exception("API call to get HierarchyNodes failed", ex);
             }
 
-            foreach (var hierarchy in hierarchyNodes)
+            foreach (var node in hierarchyNodes)
             {
                 try
                 {
                     var rowNode = new Dictionary<string, object>();
-                    rowNode.Add("GroupID", hierarchy.Id.CleanInput());
+                    rowNode.Add("GroupID", node.Id.CleanInput());
                     rowNode.Add("GroupLanguageID", Language);
-                    rowNode.Add("GroupName", hierarchy.Description);
-                    rowNode.Add("GroupNumber", hierarchy.Id);
-                    leafGroups.Add(rowNode);
+                    rowNode.Add("GroupName", node.Description);
+                    rowNode.Add("GroupNumber", node.Id);
+                    groups.Add(rowNode);
                 }
                 catch (Exception ex)
                 {
                     Logger.Log(ex.Message);
-                    Logger.Log("Failed leaf group Information: GroupId- " + hierarchy.Id + "GroupName - " + hierarchy.Description);
+                    Logger.Log("Failed leaf group Information: GroupId- " + node.Id + "GroupName - " + node.Description);
                     if (HaltOnError)
                     {
                         throw;
@@ -1108,28 +1108,28 @@ namespace SeldaBex.ScheduledTaskAddIn
 
                 // A shop relation is written even when the group row above failed and HaltOnError
                 // is off.
-                var shopGroupRows = new Dictionary<string, object>();
-                shopGroupRows.Add("ShopGroupGroupID", hierarchy.Id.CleanInput());
-                shopGroupRows.Add("ShopGroupShopID", DestinationShop);
-                ecomGroupRelations.Add(shopGroupRows);
+                var shopGroupRow = new Dictionary<string, object>();
+                shopGroupRow.Add("ShopGroupGroupID", node.Id.CleanInput());
+                shopGroupRow.Add("ShopGroupShopID", DestinationShop);
+                shopGroupRelations.Add(shopGroupRow);
 
                 // Only nodes with a non-empty parent get a relation row. The parent id is cleaned
                 // as the group id is.
-                if (hierarchy.ParentNode != null)
+                if (node.ParentNode != null)
                 {
-                    if (!string.IsNullOrEmpty(hierarchy.ParentNode))
+                    if (!string.IsNullOrEmpty(node.ParentNode))
                     {
                         try
                         {
                             var rowNode = new Dictionary<string, object>();
-                            rowNode.Add("GroupRelationsGroupId", hierarchy.Id.CleanInput());
-                            rowNode.Add("GroupRelationsParentId", hierarchy.ParentNode.CleanInput());
-                            groupProductRelations.Add(rowNode);
+                            rowNode.Add("GroupRelationsGroupId", node.Id.CleanInput());
+                            rowNode.Add("GroupRelationsParentId", node.ParentNode.CleanInput());
+                            groupRelations.Add(rowNode);
                         }
                         catch (Exception ex)
                         {
                             Logger.Log(ex.Message);
-                            Logger.Log("Group relation Information: GroupId- " + hierarchy.Id + "parentGroupId - " + hierarchy.ParentNode);
+                            Logger.Log("Group relation Information: GroupId- " + node.Id + "parentGroupId - " + node.ParentNode);
                             throw;
                         }
                     }
@@ -1168,9 +1168,9 @@ namespace SeldaBex.ScheduledTaskAddIn
 
             // The four tables are written in this order inside the shared "tables" element. The
             // import job is expected to resolve them by table name.
-            Helpers.WrapInXml("EcomGroupRelations", groupProductRelations, xml);
-            Helpers.WrapInXml("EcomGroups", leafGroups, xml);
-            Helpers.WrapInXml("EcomShopGroupRelation", ecomGroupRelations, xml);
+            Helpers.WrapInXml("EcomGroupRelations", groupRelations, xml);
+            Helpers.WrapInXml("EcomGroups", groups, xml);
+            Helpers.WrapInXml("EcomShopGroupRelation", shopGroupRelations, xml);
             Helpers.WrapInXml("EcomGroupProductRelation", productMappings, xml);
         }
 

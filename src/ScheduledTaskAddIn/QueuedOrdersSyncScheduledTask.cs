@@ -75,13 +75,13 @@ namespace SeldaBex.ScheduledTaskAddIn
                 foreach (Order order in orders)
                 {
                     var isExported = false;
-                    string error1 = null;
+                    string exportError = null;
                     var isExportError = false;
                     try
                     {
                         // Each order gets its own try block, so one failure does not stop the rest
                         // of the batch.
-                        isExported = ExportOrder(order, out error1);
+                        isExported = ExportOrder(order, out exportError);
                     }
                     catch (Exception exc)
                     {
@@ -102,7 +102,7 @@ namespace SeldaBex.ScheduledTaskAddIn
                         }
                         else if (!isExportError)
                         {
-                            var message = "Order with Id: " + order.Id + " not exported. Error: " + error1;
+                            var message = "Order with Id: " + order.Id + " not exported. Error: " + exportError;
                             error += !string.IsNullOrEmpty(error) ? Environment.NewLine + message : message;
                             Logger.Log(message);
                         }

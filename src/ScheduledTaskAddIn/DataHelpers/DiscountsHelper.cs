@@ -62,7 +62,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                         while (reader.Read())
                         {
                             string discountExternalId = reader["DiscountExternalId"].ToString();
-                            string accesssUserGroupId = reader["DiscountAccessUserGroupId"].ToString();
+                            string accessUserGroupId = reader["DiscountAccessUserGroupId"].ToString();
                             // The key parts are formatted the same way as the lookup in
                             // AddDiscounts, for example 15.50 becomes "15.5" and 1.000 becomes
                             // "1". Otherwise an existing row would not match.
@@ -71,7 +71,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                             // Stored quantities below 1 are raised to 1, as is done on import, so
                             // that keys agree.
                             minQuantity = GetMinimumQuantity(minQuantity);
-                            string key = $"{discountExternalId}.{accesssUserGroupId}.{discountPercentage}.{minQuantity.ToString("0.##")}";
+                            string key = $"{discountExternalId}.{accessUserGroupId}.{discountPercentage}.{minQuantity.ToString("0.##")}";
                             // When several rows share a key, the first one read keeps its id.
                             if (!_existingDiscounts.ContainsKey(key))
                             {
@@ -95,7 +95,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
             return dic;
         }
 
-        private Dictionary<string, List<ReplDiscount>> GetDiscountsById(string shopId, string serviceUrl)
+        private Dictionary<string, List<ReplDiscount>> GetDiscountGroups(string shopId, string serviceUrl)
         {
             Dictionary<string, List<ReplDiscount>> res = new Dictionary<string, List<ReplDiscount>>();
             var discounts = ApiHandler.GetAllDiscounts(shopId, serviceUrl);
@@ -129,21 +129,21 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
 
             // Throws when the configured value is not an integer.
             int loyaltyClubGroupId = int.Parse(loyaltyClubGroup);
-            var loyaltyClubGroupDegeneracy = Group.GetGroupByID(loyaltyClubGroupId);
-            var loyaltyGroupsById = GetLoyaltyGroups(loyaltyClubGroupId);
-            var discountsById = GetDiscountsById(shopId, serviceUrl);
+            var loyaltyClubParentGroup = Group.GetGroupByID(loyaltyClubGroupId);
+            var loyaltyGroupsByName = GetLoyaltyGroups(loyaltyClubGroupId);
+            var discountGroups = GetDiscountGroups(shopId, serviceUrl);
             var priority = 1;
-            if (discountsById.Values.Count > 0)
+            if (discountGroups.Values.Count > 0)
             {
                 // The priority base sits one above the highest retail PriorityNo. For example,
                 // with a max of 5 the base is 6, so PriorityNo 1 gives 5 and PriorityNo 5 gives 1.
                 // Retail order is inverted and stays positive.
-                priority = discountsById.Values.Max(d => d.Count > 0 ? d.Max(l => l.PriorityNo) : 0) + 1;
+                priority = discountGroups.Values.Max(d => d.Count > 0 ? d.Max(l => l.PriorityNo) : 0) + 1;
             }
 
             List<Dictionary<string, object>> generatedDiscounts = new List<Dictionary<string, object>>();
-            List<string> processesedDiscountedIds = new List<string>();
-            foreach (var discounts in discountsById.Values)
+            List<string> processedGroupKeys = new List<string>();
+            foreach (var discounts in discountGroups.Values)
             {
                 Dictionary<string, object> values = new Dictionary<string, object>();
                 Dictionary<string, object> discountValues = null;
@@ -166,8 +166,8 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                             values.Add("DiscountValidFrom", discount.FromDate);
                         if (discount.ToDate.CompareTo(System.Data.SqlTypes.SqlDateTime.MinValue.Value) != 0)
                             values.Add("DiscountValidTo", discount.ToDate);
-                        decimal minQantity = GetMinimumQuantity(discount.MinimumQuantity);
-                        values.Add("DiscountProductQuantity", minQantity);
+                        decimal minQuantity = GetMinimumQuantity(discount.MinimumQuantity);
+                        values.Add("DiscountProductQuantity", minQuantity);
                         values.Add("DiscountActive", true);
                         values.Add("DiscountLanguageId", language);
                         // Stopping further processing means only the first matching discount by
@@ -177,8 +177,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                         values.Add("DiscountShopId", destinationShop);
                         values.Add("DiscountExtenderType", "SeldaBex.MelriVikDiscountExtender");
                         values.Add("DiscountExtenderSettings", "<?xml version=\"1.0\" encoding=\"utf-8\"?><Parameters addin=\"SeldaBex.MelriVikDiscountExtender\" />");
-                        int campaingValue1 = (int)discount.Type;
-                        values.Add("DiscountCampaignName", campaingValue1);
+                        values.Add("DiscountCampaignName", (int)discount.Type);
                         if (string.IsNullOrEmpty(discount.LoyaltySchemeCode))
                         {
                             values.Add("DiscountAccessUserGroupId", null);
@@ -186,9 +185,9 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                         else
                         {
                             Group loyaltyGroup = null;
-                            if (loyaltyGroupsById.ContainsKey(discount.LoyaltySchemeCode))
+                            if (loyaltyGroupsByName.ContainsKey(discount.LoyaltySchemeCode))
                             {
-                                loyaltyGroup = loyaltyGroupsById[discount.LoyaltySchemeCode];
+                                loyaltyGroup = loyaltyGroupsByName[discount.LoyaltySchemeCode];
                             }
                             else
                             {
@@ -196,9 +195,9 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                                 // group and is cached so that later offers reuse it.
                                 loyaltyGroup = new Group();
                                 loyaltyGroup.Name = discount.LoyaltySchemeCode;
-                                loyaltyGroup.Parent = loyaltyClubGroupDegeneracy;
+                                loyaltyGroup.Parent = loyaltyClubParentGroup;
                                 loyaltyGroup.Save();
-                                loyaltyGroupsById.Add(discount.LoyaltySchemeCode, loyaltyGroup);
+                                loyaltyGroupsByName.Add(discount.LoyaltySchemeCode, loyaltyGroup);
                             }
                             values.Add("DiscountAccessUserGroupId", loyaltyGroup.ID);
                         }
@@ -206,7 +205,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                         long discountId;
                         // The key must match the format built in ExistingDiscounts. A miss
                         // reserves the next id from the identity sequence.
-                        if (!ExistingDiscounts.TryGetValue(string.Format("{0}.{1}.{2}.{3}", discount.OfferNo, values["DiscountAccessUserGroupId"], discount.DiscountValue.ToString("0.##"), (minQantity).ToString("0.##")), out discountId))
+                        if (!ExistingDiscounts.TryGetValue(string.Format("{0}.{1}.{2}.{3}", discount.OfferNo, values["DiscountAccessUserGroupId"], discount.DiscountValue.ToString("0.##"), (minQuantity).ToString("0.##")), out discountId))
                         {
                             LastDiscountId++;
                             discountId = LastDiscountId;
@@ -219,10 +218,10 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                         // group.
                         if (values.TryGetValue("DiscountAccessUserGroupId", out loyaltyGroupId) && loyaltyGroupId != null && !string.IsNullOrEmpty(loyaltyGroupId.ToString()))
                         {
-                            var groupKey = discount.OfferNo + "." + string.Empty + "." + discount.DiscountValue.ToString("0.##") + "." + minQantity.ToString("0.##");
+                            var groupKey = discount.OfferNo + "." + string.Empty + "." + discount.DiscountValue.ToString("0.##") + "." + minQuantity.ToString("0.##");
                             // Only one group-less copy is made per offer, value and quantity, even
                             // when several loyalty schemes share them.
-                            if (!processesedDiscountedIds.Contains(groupKey))
+                            if (!processedGroupKeys.Contains(groupKey))
                             {
                                 discountId = 0;
                                 if (!ExistingDiscounts.TryGetValue(groupKey, out discountId))
@@ -233,7 +232,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                                 discountValues = new Dictionary<string, object>(values);
                                 discountValues["DiscountAccessUserGroupId"] = null;
                                 discountValues["DiscountId"] = discountId;
-                                processesedDiscountedIds.Add(groupKey);
+                                processedGroupKeys.Add(groupKey);
                             }
                         }                        
                     }
@@ -277,7 +276,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                     else if (discountValues != null)
                     {
                         // The group-less copy was not made, so a later scheme group of the offer may make it.
-                        processesedDiscountedIds.RemoveAt(processesedDiscountedIds.Count - 1);
+                        processedGroupKeys.RemoveAt(processedGroupKeys.Count - 1);
                     }
                 }
             }
@@ -287,7 +286,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
 
             // Drops the product id cache so the next run reads the products as they are then.
             ProductsHelper.ClearCache();
-            discountsById = null;
+            discountGroups = null;
         }
 
         private string GetItemVariantId(string itemId, string variantId, Dictionary<string, KeyValuePair<string, string>> variants)

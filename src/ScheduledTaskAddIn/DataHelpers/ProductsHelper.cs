@@ -125,14 +125,14 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                     {
                         var existingFieldOptions = FieldOption.GetOptionsByFieldId(field.Id);
                         List<FieldOption> toRemove = new List<FieldOption>();
-                        var foptions = lsAttributesOptions.Where(o => string.Equals(o.Code, lsAttribute.Code));
+                        var attributeOptions = lsAttributesOptions.Where(o => string.Equals(o.Code, lsAttribute.Code));
                         // Local options whose value no longer appears for this attribute are
                         // deleted, and the list is reloaded so the add pass sees the current
                         // state.
                         foreach (var option in existingFieldOptions)
                         {
-                            var llOpt = foptions.FirstOrDefault(lo => lo.Value == option.Value);
-                            if (llOpt == null)
+                            var matchingOption = attributeOptions.FirstOrDefault(lo => lo.Value == option.Value);
+                            if (matchingOption == null)
                             {
                                 toRemove.Add(option);
                             }
@@ -145,7 +145,7 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                             }
                             existingFieldOptions = FieldOption.GetOptionsByFieldId(field.Id);
                         }
-                        foreach (var lsOption in foptions)
+                        foreach (var lsOption in attributeOptions)
                         {
                             var localOption = existingFieldOptions.FirstOrDefault(eo => eo.Value == lsOption.Value);
                             // Options marked deleted in retail are removed. Existing options are
@@ -226,10 +226,10 @@ namespace SeldaBex.ScheduledTaskAddIn.DataHelpers
                     // it.
                     if (!queryParameters.Any(p => p.Name == systemName))
                     {
-                        QueryParameter query_property = new QueryParameter();
-                        query_property.Name = systemName;
-                        query_property.TypeName = typeof(string[]).ToString();
-                        queryParameters.Add(query_property);
+                        QueryParameter queryParameter = new QueryParameter();
+                        queryParameter.Name = systemName;
+                        queryParameter.TypeName = typeof(string[]).ToString();
+                        queryParameters.Add(queryParameter);
                         queryWasUpdated = true;
                         // A Contains filter on the custom field is added only when the query root
                         // is a group expression. Otherwise only the parameter is added.
