@@ -511,19 +511,19 @@ namespace SeldaBex
             get
             {
                 // Get from session
-                string currentWarehouse = GetSelectedShopId();
-                if (string.IsNullOrEmpty(currentWarehouse))
+                string currentShop = GetSelectedShopId();
+                if (string.IsNullOrEmpty(currentShop))
                 {
                     // Get from cart
-                    currentWarehouse = Helpers.GetShopFromOrder(Context.Cart);
-                    if(string.IsNullOrEmpty(currentWarehouse))
+                    currentShop = Helpers.GetShopFromOrder(Context.Cart);
+                    if(string.IsNullOrEmpty(currentShop))
                     {
                         // Get default shop from settings
-                        currentWarehouse = Helpers.GetStore();
+                        currentShop = Helpers.GetStore();
                     }
                 }
 
-                return currentWarehouse;
+                return currentShop;
             }
         }
 

@@ -256,7 +256,7 @@ namespace SeldaBex
 
         public override RecipientCollection GetRecipients()
         {
-            RecipientCollection users = new RecipientCollection();
+            RecipientCollection recipients = new RecipientCollection();
             // Only users with a non-empty loyalty card ID count as members. GetExistingOptions
             // uses the same rule, so the dropdowns offer only values that occur among members.
             var lsUsers = User.GetUsers(CommandBuilder.Create("select * from accessuser where ISNULL(AccessUser_CardID, '') <> ''"));
@@ -294,18 +294,18 @@ namespace SeldaBex
                     continue;
                 }
 
-                var r = new Recipient();
-                r.EmailAddress = user.Email;
-                r.Name = user.Name;
+                var recipient = new Recipient();
+                recipient.EmailAddress = user.Email;
+                recipient.Name = user.Name;
                 // The user ID is the recipient key, so each key maps back to one user.
-                r.RecipientKey = user.ID.ToString();
+                recipient.RecipientKey = user.ID.ToString();
                 // This adds the standard user tags, so mail templates can use the same user fields
                 // they use with the built-in user provider.
-                AccessUserRecipientProvider.SetTags(r, user);
-                users.Add(r);
+                AccessUserRecipientProvider.SetTags(recipient, user);
+                recipients.Add(recipient);
             }
 
-            return users;
+            return recipients;
         }
 
         private bool CheckCondition(string value, string userValue)

@@ -68,11 +68,11 @@ namespace SeldaBex.Controllers
                         double captureAmountValue = 0;
                         try
                         {
-                            var capturePayment = new PaymentController();    //most easily to use available API action to capture payment
-                            capturePayment.Request = new HttpRequestMessage();
+                            var paymentController = new PaymentController();    //most easily to use available API action to capture payment
+                            paymentController.Request = new HttpRequestMessage();
                             captureAmountValue = Converter.ToDouble(orderPayment.amount);
                             captureAmountValue /= order.CurrencyRate;
-                            IHttpActionResult res = capturePayment.Capture(order.Id, captureAmountValue);
+                            IHttpActionResult res = paymentController.Capture(order.Id, captureAmountValue);
 
                             var result = res.ExecuteAsync(new System.Threading.CancellationToken()).Result;
                             string resultMsg = result.Content.ReadAsStringAsync().Result;

@@ -17,8 +17,6 @@ namespace SeldaBex.Recommendations
         /// </summary>
         public List<EmailMarketingRecommendation> GetRecommendations(int days)
         {
-            var result = new List<EmailMarketingRecommendation>();
-
             var emails = GetEmails(DateTime.Now.AddDays(-1 * days));
 
             var recommendations = GetRecipientResponses(emails);
@@ -28,11 +26,9 @@ namespace SeldaBex.Recommendations
 
         private IEnumerable<Email> GetEmails(DateTime emailsSentFromTime)
         {
-            IEnumerable<Email> emails = null;
-
             // Newest emails come first, so the first-wins deduplication by user keeps the latest
             // email.
-            emails = Email.GetEmails(true).Where(e => CheckEmailPredicate(e, emailsSentFromTime)).OrderByDescending(e => e.IsEmailSent() ? e.GetEmailSentStartTime() : e.GetEmailSentCompletedTime());
+            IEnumerable<Email> emails = Email.GetEmails(true).Where(e => CheckEmailPredicate(e, emailsSentFromTime)).OrderByDescending(e => e.IsEmailSent() ? e.GetEmailSentStartTime() : e.GetEmailSentCompletedTime());
             
             return emails;
         }

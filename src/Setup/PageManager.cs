@@ -142,9 +142,9 @@ namespace SeldaBex.Setup
         {
             PageService pageService = new PageService();
 
-            Page myAccountPage = pageService.GetPageByNavigationTag(area.ID, "CustomerDashboard");
+            Page dashboardPage = pageService.GetPageByNavigationTag(area.ID, "CustomerDashboard");
 
-            return myAccountPage?.Parent;
+            return dashboardPage?.Parent;
         }
 
         /// <summary>
@@ -220,8 +220,8 @@ namespace SeldaBex.Setup
                 var container = layout.RowContainers.FirstOrDefault();
                 if (container != null)
                 {
-                    var rowDefinations = GridRowDefinition.GetGridRowDefinitions(layout, container.Attributes["gridid"]);
-                    var def = rowDefinations.FirstOrDefault();
+                    var rowDefinitions = GridRowDefinition.GetGridRowDefinitions(layout, container.Attributes["gridid"]);
+                    var def = rowDefinitions.FirstOrDefault();
                     if(def != null)
                     {
                         row = new GridRow(page.ID);
