@@ -1043,7 +1043,7 @@ namespace SeldaBex
             using (var port = GetActivityClient(LsActivityUrl, username, password, domain))
             {
                 var errorString = string.Empty;
-                                var sResponse = new ActivityAvailabilityResponse();
+                var sResponse = new ActivityAvailabilityResponse();
 
                 // The error string returned by the service is not checked. The result is null when
                 // the service returns no availability.
@@ -1076,7 +1076,7 @@ namespace SeldaBex
                 using (var port = GetActivityClient(LsActivityUrl, username, password, domain))
                 {
                     var errorString = string.Empty;
-                                        var sResponse = new ActivityAvailabilityResponse();
+                    var sResponse = new ActivityAvailabilityResponse();
 
                     port.GetAvailability(locationNo, productNo, activityDate, clientNo, optionalResource, ref errorString, ref sResponse);
                     if(sResponse.AvailabilityWork != null)
